@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AddToRefreshDataLisht : MonoBehaviour {
+    void Start(){
+        UIScene.INSTANCE.allStarNeedsRefresh.Add(this.gameObject);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AirParticle : MonoBehaviour {
+
+	// Use this for initialization
+	void Awake () {
+	}
+
+	void Start () {
+	}
+}

@@ -1,0 +1,8 @@
+class BeanPathCheckPoint : NSObject {
+
+    public NSMutableArray pathColAndRows;
+    public bool isFree;
+
+    public BeanPathCheckPoint () {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ColiNodeType : MonoBehaviour {
+    public EColiNodeType coliType = EColiNodeType.block;
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class chengeRenderOrder : MonoBehaviour
+{
+	private void Start ()
+	{
+	}
+}
