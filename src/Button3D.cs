@@ -4,7 +4,7 @@ public class Button3D : CC3Node, IProtocolOfUserInteraction
 { 
 	public static Button3D lastSelectedButton = null;
 
-	public eButtonAniType aniType = eButtonAniType.scaleAndRes;
+	public eButtonAniType aniType = eButtonAniType.BoxButton;
 
 	private Vector3 oriScale;
 	private Vector3 oriLoc;
@@ -270,7 +270,7 @@ public class Button3D : CC3Node, IProtocolOfUserInteraction
 		{
 			this.oriLoc = this.transform.localPosition;
 		}
-		if(aniType == eButtonAniType.scaleAndRes)
+		if(aniType == eButtonAniType.BoxButton)
 		{
 			this.runAction(true, CC3ScaleTo.actionWithDuration_scaleTo(0.15f, new Vector3(this.oriScale.x, this.oriScale.y * 0.2f, this.oriScale.z)));
 		}
@@ -297,7 +297,7 @@ public class Button3D : CC3Node, IProtocolOfUserInteraction
 	}
 	void playNoHighlightAni()
 	{
-		if(aniType == eButtonAniType.scaleAndRes)
+		if(aniType == eButtonAniType.BoxButton)
 		{
 			this.runAction(true, CC3ScaleTo.actionWithDuration_scaleTo(0.15f, this.oriScale));
 		}

@@ -17,7 +17,7 @@ public class ButtonEvents : UIEvents {
     }
     
     public override void triggerEvent() {
-        if (eType == ButtonEventType.OpenTheSettings) {
+        if (eType == ButtonEventType.HomeConfigBtn) {
             UISettings.INSTANCE.showUI(fromOrToScene);
         } else if (eType == ButtonEventType.BackFromConfigBtn) {
             UISettings.INSTANCE.closeUI();
@@ -44,7 +44,7 @@ public class ButtonEvents : UIEvents {
         } else if (eType == ButtonEventType.BackFromCharacter) {
             UICharacter.INSTANCE.closeUI();
         } else if (eType == ButtonEventType.Opencommunity) {
-            KTPlay.Show();
+            KTPlayCommon.Show();
         } else if (eType == ButtonEventType.Openrank) {
             UM_GameServiceManager.Instance.ShowLeaderBoardsUI();
             

@@ -487,6 +487,11 @@ public class CCActions
 		return CCRepeatForever.actionWithAction(this);
 	}
 	
+	public static CCActions cs(params CCActions[] pas)
+	{
+		return CCSequence.actions(pas);
+	}
+	
 	public void pause()
 	{
 		ObdaVaniTween.Pause (cc3Node.go);

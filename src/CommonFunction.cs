@@ -331,4 +331,18 @@ public static class JWExtensions
 	public static List<object> copy(this List<object> o) {
 		return new List<object>(o);
 	}
+	
+	// A destroyed UnityEngine.Object counts as null, as Unity's own == says.
+	public static bool isNull (this object o)
+	{
+		if (o is UnityEngine.Object)
+			return (UnityEngine.Object)o == null;
+		return o == null;
+	}
+	public static bool isEqual (this object o, object other)
+	{
+		if (isNull (o) || isNull (other))
+			return isNull (o) && isNull (other);
+		return o.Equals (other);
+	}
 }

@@ -58,7 +58,7 @@ public class FlyThing : CC3Node, ICollisionWithPlayer {
 
         EFlyPattern flyPattern = (EFlyPattern)ZENNEMEXUtils.caculateWeight_ListOfWeight_withSum(this.flyPatternsChance, this.sum);
 
-        if (flyPattern == EFlyPattern.Ratate) {
+        if (flyPattern == EFlyPattern.Circle) {
             float amount = this.flyPatternsAmount[0];
 
             amount = amount + amount * UnityEngine.Random.Range(-randomMoveAmountRatio / 2.0f, randomMoveAmountRatio / 2.0f);

@@ -7,7 +7,7 @@ public class ImageLocalization : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-        if (JWGameShell.getLangugeName() == JWGameShell.ELanguge.Chinese) {
+        if (JWGameShell.getLangugeName() == Languge.Chinese) {
             this.GetComponent<UnityEngine.UI.Image>().sprite = this.chinesePic;
         } else {
             this.GetComponent<UnityEngine.UI.Image>().sprite = this.englishPic;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using WB_Sinet;
 using SA.Common.Pattern;
 using SA;
 using UnityEngine.SocialPlatforms;

@@ -15,6 +15,8 @@ public enum EItemType
 	Die,
 	DecreaseBackJump,
 	SuckDistanceDecrease,
+	CharacterRevive,
+	UpgradeItem,
 	NoSuchItem = 9999999
 }
 
@@ -54,7 +56,8 @@ public enum EPlatform
 {
 	IOS,
 	Google,
-	MainlandChina
+	MainlandChina,
+	Pad
 }
 
 public enum EFlyPattern
@@ -67,5 +70,6 @@ public enum EFlyPattern
 public enum EColiNodeType
 {
 	star,
-	block
+	block,
+	eColiNodeSkill
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using WB_Sinet;
 
 public class LoadingLayer : CC3Node
 {

@@ -255,7 +255,7 @@ public class MainCharacter : CC3Node
 	private int getBigStarNum()
 	{
 		int bigStarAddedU=Macros.bigStarBaseNum*(1+
-			(ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_"+(int)(ESkillType.starIncreaseNumItem))));
+			(ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_"+(int)(ESkillType.BigStarBaseIncrease))));
 		
 		return bigStarAddedU;
 	}

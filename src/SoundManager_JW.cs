@@ -88,7 +88,7 @@ public class SoundManager_JW : MonoBehaviour {
 
 
 
-        foreach (var beanSound in Config.getInstance().sounds) {
+        foreach (BeanSound beanSound in Config.getInstance().sounds) {
             NSMutableArray sep = beanSound.file.componentsSeparatedByString(".");
             String url ="soundandmusic/"+ sep.objectAtIndex(0);
 

@@ -9,14 +9,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
-using GARRETRA.Encryptions;
 using LitJson;
-
-public enum EUIMessageWindowType{
-	nomal,
-	red,
-	blue
-};
 
 public class UIMessage : CC3Node {
 

@@ -6,7 +6,6 @@ using System.IO.Compression;
 using System.Net.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using GARRETRA.Encryptions;
 
 
 public class UIPlaying : MonoBehaviour {

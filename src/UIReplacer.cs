@@ -31,7 +31,7 @@ public class UIReplacer : MonoBehaviour
 
 	void replaceUI(GameObject go)
 	{
-		if (attachType == eUIAttachType.Center)
+		if (attachType == eUIAttachType.AttachToBorder)
 		{
 			float ratio_ = curentWHRatio / baseRatio;
 

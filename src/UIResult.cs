@@ -7,7 +7,6 @@ using System.Net.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using LitJson;
-using GARRETRA.Encryptions;
 
 
 public class UIResult : MonoBehaviour {

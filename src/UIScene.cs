@@ -840,7 +840,7 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 		bool isUsedAItem = false;
 		if (dt == EDeadType.back) {
 			isUsedAItem = PlayItemContainer.INSTANCE.checkAndUseOneItem (EItemType.BackJump);
-		} else if (dt == EDeadType.badBoss || dt == EDeadType.normal) {
+		} else if (dt == EDeadType.badBoss || dt == EDeadType.block) {
 			isUsedAItem = PlayItemContainer.INSTANCE.checkAndUseOneItem (EItemType.God);
 		}
 
@@ -849,7 +849,7 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 		}
 
 		if (isUsedAItem) {
-			if (dt == EDeadType.badBoss || dt == EDeadType.normal) {
+			if (dt == EDeadType.badBoss || dt == EDeadType.block) {
 				runActionNode.runAction (CCDelayTime.actionWithDuration (1.6f), CCCallFunc.act (this, "beginItemRevive"));
 			} else if (dt == EDeadType.back) {
 				speed = 8f;
@@ -867,7 +867,7 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 						UIGuide.INSTANCE.showGuide (1);
 						return;
 					}
-				} else if (dt == EDeadType.normal) {
+				} else if (dt == EDeadType.block) {
 					if (SceneContainer.showGuideState != 2) {
 						runActionNode.runAction (CCDelayTime.actionWithDuration (1.6f), CCCallFunc.act (this, "beginItemRevive")
 								, CCDelayTime.act (3f), CCCallFunc.act (UIGuide.INSTANCE, "showGuide", 2));

@@ -79,7 +79,7 @@ public class ZENNEMEXUtils
         {
             return EItemType.SkipLevel;
         }
-        else if (st == ESkillType.Item_LifeUp)
+        else if (st == ESkillType.Item_Door)
         {
             return EItemType.Door;
         }
@@ -407,6 +407,14 @@ public class ZENNEMEXUtils
             name += divided[i] + ".";
         }
         return name.Substring(0,name.Length - 1);
+    }
+
+    /// <summary>
+    /// By default, stops every action on each node before fading.
+    /// </summary>
+    public static void fadeInThings_dur(CC3Node container, float dur)
+    {
+        fadeInThings_dur(container, dur, true);
     }
 
     public static void fadeInThings_dur(CC3Node container, float dur, bool willStopAction)

@@ -253,11 +253,6 @@ public interface IProtocolOfShopPurchase
 	void restorePurchaseSuccess ();
 }
 
-public interface ProtocolOfIAP
-{
-	void IAP_FinishedWith (bool result, string pname);
-}
-
 public enum ESkillType
 {
 	Item_Door,
