@@ -7,7 +7,7 @@ public class CC3ScaleBy : CCActions
 	
 	public CC3ScaleBy(float durF,Vector3 amount3)
 	{
-		actionType = CCActionType_ScaleTo;
+		actionType = CCActionType_ScaleBy;
 		
 		amount = amount3;
 		

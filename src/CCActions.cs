@@ -151,7 +151,7 @@ public class CCActions
 			
 			if(tag != null)
 			{
-				cs.tag = tag;
+				cs.repeatedOne.tag = tag;
 			}
 			
 			cs.repeatedOne.runActionWith(cc3Node,isUnityTime);

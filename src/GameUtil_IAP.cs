@@ -157,7 +157,7 @@ public class IAPUtils_JW  : MonoBehaviour
             {
                 ZENNEMEXGameModel.getInstance().changeData_intValue("*UujflklkM.][as[]dff", 10);
                 
-                ZENNEMEXGameModel.getInstance().changeLongData_ByIntValue(string.Empty, 90 * 100);
+                ZENNEMEXGameModel.getInstance().changeLongData_ByIntValue("U(F*jjj3josfe3j(&*Y&F", 90 * 100);
                 ZENNEMEXGameModel.getInstance().changeData_intValue("fajw9084jioadjflg", 10);
 
                 IntegratedAdsNetWork.getInstance().isAdsEnabled = false;
@@ -173,7 +173,7 @@ public class IAPUtils_JW  : MonoBehaviour
             {
                 ZENNEMEXGameModel.getInstance().changeData_intValue("I)(kimv;'qaf4", 10);
 
-                ZENNEMEXGameModel.getInstance().changeLongData_ByIntValue(string.Empty, 90 * 1000);
+                ZENNEMEXGameModel.getInstance().changeLongData_ByIntValue("U(F*jjj3josfe3j(&*Y&F", 90 * 1000);
                 ZENNEMEXGameModel.getInstance().changeData_intValue("fajw9084jioadjflg", 10);
 
                 IntegratedAdsNetWork.getInstance().isAdsEnabled = false;

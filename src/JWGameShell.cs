@@ -59,7 +59,7 @@ public class JWGameShell : MonoBehaviour, IProtocolOfAdsManger, IUImessage
     {
         CCActions.fallbackColorPropertyName = "_ColorMultiply";
         Application.logMessageReceived += HandleLog;
-        UnityEngine.Random.InitState((int)(this.timeIntervalSince1970() * 1e+10));
+        UnityEngine.Random.InitState((int)(this.timeIntervalSince1970() * 1e+10 % int.MaxValue));
 
         Application.targetFrameRate = 60;
         UIScene.gamePlayDeltaTime = 1.0f/Application.targetFrameRate;

@@ -80,7 +80,7 @@ public class SceneContainer : CC3Node {
 		// 1.5 becomes 21.
 		if (!this.isMainScene) {
 			if (!JWExtensions.isNull(UIScene.INSTANCE)) {
-				base.transform.localScale = new Vector3(base.transform.localScale.z, base.transform.localScale.y, UIScene.INSTANCE.baseDistanceChanger[charpId]);
+				base.transform.localScale = new Vector3(base.transform.localScale.x, base.transform.localScale.y, UIScene.INSTANCE.baseDistanceChanger[charpId]);
 			}
 			if (!JWExtensions.isNull(UIScene.INSTANCE)) {
 				this.levelLength *= UIScene.INSTANCE.baseDistanceChanger[charpId];

@@ -35,6 +35,11 @@ public class WHRateManager : MonoBehaviour
 			double num2 = this.timeIntervalSince1970();
 			if (num2 - firstEnterGameTime > 64800.0 && num2 - lastAskRateTime > 64800.0)
 			{
+				lastAskRateTime = num2;
+				ZENNEMEXGameModel.getInstance().changeData_doubleValue("JDP(*SRSfb#AFASDaskfpo", lastAskRateTime);
+				MNRatePopUp popUp = MNRatePopUp.Create(Config.getLanFoStr("rate us"), Config.getLanFoStr("rate message"), shareButton.androdUrl);
+				popUp.OnComplete += OnRatePopUpClose;
+				popUp.Show();
 			}
 		}
 		catch
