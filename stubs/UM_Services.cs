@@ -128,8 +128,8 @@ public class UM_PurchaseResult
     public UM_InAppProduct product;
 }
 
-// Billing: it connects, nothing is ever owned, and every purchase finishes as failed, unless a test
-// sets answersPaid, in which case a purchase finishes as paid and is delivered at once.
+// Billing: it connects, nothing is ever owned, and every purchase finishes as failed. Only a test may
+// hand in a client of its own that answers paid, through Finish.
 public class UM_InAppPurchaseManager
 {
     public static UM_InAppPurchaseManager Client = new UM_InAppPurchaseManager();
@@ -137,8 +137,6 @@ public class UM_InAppPurchaseManager
     public event Action<UM_PurchaseResult> OnPurchaseFinished = delegate { };
     public event Action<UM_BillingConnectionResult> OnServiceConnected = delegate { };
 
-    // Only tests set this.
-    public bool answersPaid = false;
     // Every product id asked for through Purchase, in order.
     public List<string> purchaseRequests = new List<string>();
 
@@ -153,17 +151,16 @@ public class UM_InAppPurchaseManager
         return false;
     }
 
-    public void Purchase(string productId)
+    public virtual void Purchase(string productId)
     {
         this.purchaseRequests.Add(productId);
-        bool paid = this.answersPaid;
-        Debug.Log("Billing: purchase of " + productId + (paid ? " paid" : " failed, not paid"));
-        this.OnPurchaseFinished(new UM_PurchaseResult
-        {
-            isSuccess = paid,
-            ResponceCode = paid ? 0 : 1,
-            product = new UM_InAppProduct { id = productId }
-        });
+        Debug.Log("Billing: purchase of " + productId + " failed, not paid");
+        this.Finish(new UM_PurchaseResult { isSuccess = false, ResponceCode = 1, product = new UM_InAppProduct { id = productId } });
+    }
+
+    protected void Finish(UM_PurchaseResult result)
+    {
+        this.OnPurchaseFinished(result);
     }
 
     public void RestorePurchases()
