@@ -31,6 +31,7 @@ public static class TestHost
 		EngineHost.echoLogs = false;
 		EngineHost.Reset();
 		EngineHost.platform = RuntimePlatform.LinuxPlayer;
+		typeof(Config).GetField("INSTANCE", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 	}
 
 	// Serves the given folder (stubs/remote by default) and points config.example at it.
