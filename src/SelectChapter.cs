@@ -66,8 +66,8 @@ public class SelectChapter : CC3Node {
 	
 	public void refreshData(){
 		
-		UISelectChapter.INSTANCE.nextBtn.GetComponentInChildren<UnityEngine.UI.Image>().color=Color.white;
-		UISelectChapter.INSTANCE.lastBtn.GetComponentInChildren<UnityEngine.UI.Image>().color=Color.white;
+		UISelectChapter.INSTANCE.nextBtn.GetComponentInChildren<UnityEngine.UI.Image>(true).color=Color.white;
+		UISelectChapter.INSTANCE.lastBtn.GetComponentInChildren<UnityEngine.UI.Image>(true).color=Color.white;
 		
 		UISelectChapter.INSTANCE.lastBtnStr.GetComponent<UnityEngine.UI.Text>().color=Color.white;
 		UISelectChapter.INSTANCE.nextBtnStr.GetComponent<UnityEngine.UI.Text>().color=Color.white;

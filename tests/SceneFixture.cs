@@ -2,7 +2,6 @@
 // main character, item prefabs and screens, plus the LoadingLayer scene and the level segments the
 // code loads by name (a SceneContainer, empty unless a test fills it through segmentContents).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -87,8 +86,7 @@ public static class SceneFixture
 		return list;
 	}
 
-	// A loaded segment wakes (and registers with UIScene) at once; its own Update and its contents wait a
-	// frame, until UIScene's loader has placed it, so nothing in it runs at the scene's authored origin.
+	// A loaded segment wakes and registers with UIScene at once; UIScene's loader places it before it starts.
 	public static SceneContainer Segment(string name)
 	{
 		GameObject go = new GameObject(name);
@@ -102,24 +100,9 @@ public static class SceneFixture
 			sc.constantSpeed = 5;
 		}
 		if (segmentContents != null) segmentContents(name, go);
-		List<GameObject> contents = new List<GameObject>();
-		foreach (Transform t in go.transform)
-		{
-			if (t.gameObject.activeSelf) contents.Add(t.gameObject);
-		}
-		foreach (GameObject c in contents) c.SetActive(false);
-		sc.enabled = false;
 		segments.Add(sc);
 		go.SetActive(true);
-		sc.StartCoroutine(Placed(sc, contents));
 		return sc;
-	}
-
-	static IEnumerator Placed(SceneContainer sc, List<GameObject> contents)
-	{
-		yield return null;
-		sc.enabled = true;
-		foreach (GameObject c in contents) c.SetActive(true);
 	}
 
 	public static LoadingLayer BuildLoadingLayer(GameObject parent)
@@ -203,10 +186,7 @@ public static class SceneFixture
 
 	static MainCharacter BuildCharacter(GameObject root)
 	{
-		// The stand-in sends OnTriggerEnter for the character's own colliders only, so the root holds one
-		// the size of the star collider; the star and block colliders sit on their children as in the game.
-		GameObject go = Child(root, "MainCharacter", typeof(BoxCollider));
-		go.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.2f);
+		GameObject go = Child(root, "MainCharacter");
 		MainCharacter mc = go.AddComponent<MainCharacter>();
 		mc.starColiGo = Child(go, "StarCollider", typeof(BoxCollider));
 		mc.starColiGo.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.2f);

@@ -214,15 +214,17 @@ public class ScreenTests
 	[Fact]
 	public void ResultOwlGiftAdAddsStars()
 	{
-		SceneObjects s = ScreenKit.Scene(10);
+		SceneObjects s = ScreenKit.Scene(1200);
 		s.ui.lastOwlGuideAdsTime = 0;
 		UIResult.INSTANCE.showUI();
 		ScreenKit.Wait(1);
+		Assert.True(s.ui.lastOwlGuideAdsTime > 0);
+		Assert.Equal(-1, UIResult.INSTANCE.charaGuideShowedIndex);
 		Assert.True(GuideOwl.INSTANCE.giftBox.activeSelf);
 		ScreenKit.Press(ButtonEventType.OwlGuideAdsPressed);
 		Assert.Contains("250", ScreenKit.Messages());
 		UIMessage.INSTANCE.yesPressed();
-		Assert.Equal(260, ScreenKit.Balance);
+		Assert.Equal(1450, ScreenKit.Balance);
 		Assert.Empty(EngineHost.exceptions);
 	}
 

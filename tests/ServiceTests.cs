@@ -43,6 +43,29 @@ public class ServiceTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
+	// Job 23: a chapter title's description unlocks that chapter's achievement (the last one endless mode) and marks it passed; the first chapter unlocks none.
+	[Theory]
+	[InlineData(0, null, null)]
+	[InlineData(2, "FinishChapter2", "F)I(KimomF9IHQ7G8R_2")]
+	[InlineData(6, "UnlockEndlessMode", "af98ujwefU*(FEniif23n4@#F")]
+	public void ChapterTitleUnlocksItsAchievement(int chapter, string achievement, string savedKey)
+	{
+		TapRig.Boot();
+		UIMessage messages = TapRig.Messages();
+		GameObject go = new GameObject("LevelTitle");
+		go.SetActive(false);
+		LevelTitle title = go.AddComponent<LevelTitle>();
+		title.chapterIndex = chapter;
+		title.levelDes = "chapter2des";
+		UM_GameServiceManager.Instance.unlockedAchievements.Clear();
+		CC3Node.nodeWithName("caller").runAction(CCDelayTime.act(0.1f), CCCallFunc.act(title, "showLevelDes"));
+		EngineHost.RunFrames(10);
+		Assert.Equal(achievement == null ? new List<string>() : new List<string> { achievement }, UM_GameServiceManager.Instance.unlockedAchievements);
+		if (savedKey != null) Assert.Equal(1, ZENNEMEXGameModel.getInstance().getIntData(savedKey));
+		Assert.Equal(Config.getLanFoStr("chapter2des"), TapRig.Shown(messages));
+		Assert.Empty(EngineHost.exceptions);
+	}
+
 	public void ScoreCallback(string s) { }
 
 	// Job 23: scores reach the platform board only once signed in (the first try signs in), and the community board only with a callback.

@@ -113,6 +113,15 @@ namespace UnityEngine
 				op.isDone = true;
 				if (op.onDone != null) op.onDone();
 			}
+			// As in Unity, a coroutine waiting on a finished load goes on before the loaded objects start.
+			foreach (Coroutine co in new List<Coroutine>(coroutines))
+			{
+				if (co.waitingOn is AsyncOperation && co.Ready() && !co.finished && !co.owner.destroyed && co.owner.gameObject.activeInHierarchy)
+				{
+					co.Advance();
+					if (co.finished) coroutines.Remove(co);
+				}
+			}
 		}
 
 		// Clears the world and the host state, for a fresh start in the same process.
@@ -172,7 +181,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Trigger messages: a behaviour with OnTriggerEnter(Collider) hears of each collider that starts to overlap its own.
+		// Trigger messages: a behaviour with OnTriggerEnter(Collider) hears of each collider that starts to overlap
+		// one of its own, on its object or its children, as the colliders of one body.
 		static void Triggers()
 		{
 			List<Collider> colliders = new List<Collider>();
@@ -184,12 +194,13 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in new List<MonoBehaviour>(behaviours))
 			{
 				if (!Live(mb) || Find(mb.GetType(), "OnTriggerEnter") == null) continue;
-				foreach (Collider own in mb.gameObject.GetComponents<Collider>())
+				Collider[] body = mb.GetComponentsInChildren<Collider>();
+				foreach (Collider own in body)
 				{
 					if (!own.enabled) continue;
 					foreach (Collider other in colliders)
 					{
-						if (other.gameObject == mb.gameObject) continue;
+						if (Array.IndexOf(body, other) >= 0) continue;
 						KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(own, other);
 						if (own.bounds.Intersects(other.bounds))
 						{

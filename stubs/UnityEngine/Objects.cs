@@ -175,6 +175,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInChildren<T>() { return this.transform.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return this.transform.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return this.transform.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return this.transform.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return this.transform.GetComponentInParent<T>(); }
@@ -217,7 +218,9 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return this.owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return this.owner.GetComponents<T>(); }
 
-		public T GetComponentInChildren<T>() { return (T)(object)FindInChildren(typeof(T), false); }
+		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)FindInChildren(typeof(T), includeInactive); }
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
