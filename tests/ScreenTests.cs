@@ -33,7 +33,7 @@ static class ScreenKit
 	}
 
 	// A button of the given ButtonEvents type (with the star count text some of them carry), tapped.
-	public static ButtonEvents Press(ButtonEventType type, int para = 0, GameObject scene = null)
+	public static void Press(ButtonEventType type, int para = 0, GameObject scene = null)
 	{
 		GameObject go = new GameObject(type.ToString());
 		go.SetActive(false);
@@ -45,7 +45,6 @@ static class ScreenKit
 		go.SetActive(true);
 		be.triggerEvent();
 		EngineHost.Step();
-		return be;
 	}
 
 	public static string Text(GameObject go)
@@ -221,6 +220,7 @@ public class ScreenTests
 		Assert.True(s.ui.lastOwlGuideAdsTime > 0);
 		Assert.Equal(-1, UIResult.INSTANCE.charaGuideShowedIndex);
 		Assert.True(GuideOwl.INSTANCE.giftBox.activeSelf);
+		Assert.NotEqual(new Vector3(1.081f, -0.082f, 1.206f), GuideOwl.INSTANCE.transform.localPosition);
 		ScreenKit.Press(ButtonEventType.OwlGuideAdsPressed);
 		Assert.Contains("250", ScreenKit.Messages());
 		UIMessage.INSTANCE.yesPressed();
@@ -250,14 +250,20 @@ public class ScreenTests
 	[Fact]
 	public void ChapterChooserMovesWithinUnlockedChapters()
 	{
-		SceneObjects s = ScreenKit.Scene(0, () => ScreenKit.Model.changeData_intValue("F)I(KimomF9IHQ7G8R_2", 1), FromChapter1);
+		SceneObjects s = ScreenKit.Scene(0, () => { ScreenKit.Model.changeData_intValue("F)I(KimomF9IHQ7G8R_1", 1); ScreenKit.Model.changeData_intValue("F)I(KimomF9IHQ7G8R_2", 1); });
 		ScreenKit.Press(ButtonEventType.HomePlayBtn);
 		Assert.True(UISelectChapter.INSTANCE.gameObject.activeSelf);
-		Assert.Equal(Config.getLanFoStr("第三章"), ScreenKit.Text(UISelectChapter.INSTANCE.nextBtnStr));
+		Assert.Equal(0, SelectChapter.INSTANCE.currentLevelIndex);
+		Assert.False(UISelectChapter.INSTANCE.lastBtn.activeSelf);
 
 		ScreenKit.Press(ButtonEventType.GotoNextChatper);
 		ScreenKit.Wait(1.1f);
+		Assert.Equal(1, SelectChapter.INSTANCE.currentLevelIndex);
+		Assert.True(UISelectChapter.INSTANCE.lastBtn.activeSelf);
+		Assert.Equal(Config.getLanFoStr("第三章"), ScreenKit.Text(UISelectChapter.INSTANCE.nextBtnStr));
 		ScreenKit.Press(ButtonEventType.GotoLastChapter);
+		ScreenKit.Wait(1.1f);
+		ScreenKit.Press(ButtonEventType.GotoNextChatper);
 		ScreenKit.Wait(1.1f);
 		Assert.Equal(1, SelectChapter.INSTANCE.currentLevelIndex);
 		Assert.Equal(new Vector3(0, 0, -7), SelectChapter.INSTANCE.transform.localPosition);
@@ -383,8 +389,14 @@ public class ScreenTests
 		Assert.Contains(Config.getLanFoStr("处理中"), ScreenKit.Messages());
 
 		billing.paid = true;
-		noAds.triggerEvent();
-		ScreenKit.Unpaid();
+		try
+		{
+			noAds.triggerEvent();
+		}
+		finally
+		{
+			ScreenKit.Unpaid();
+		}
 		Assert.Equal(10, ScreenKit.Model.getIntData("fajw9084jioadjflg"));
 		Assert.False(IntegratedAdsNetWork.INSTANCE.isAdsEnabled);
 		Assert.Equal(new Color(0.6f, 0.6f, 0.6f, 1), noAds.GetComponentInChildren<Image>().color);
