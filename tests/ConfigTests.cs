@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +7,6 @@ public class ConfigTests
 {
 	internal static Config FreshConfig()
 	{
-		typeof(Config).GetField("INSTANCE", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Config.getInstance().beginIniLocalTable(null);
 		return Config.getInstance();
 	}
