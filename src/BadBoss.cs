@@ -151,7 +151,7 @@ public class BadBoss : CC3Node,ICollisionWithPlayer {
             goAwayZdis = UIScene.INSTANCE.justLoadedScene.transform.position.z;
         }
 
-        if (transform.position.z > goAwayZdis && catchState != 3 && goAwayZdis > 0) {
+        if (transform.position.z > goAwayZdis && goAwayZdis > 0) {
             catchState = 3;
 
             te = transform.position;

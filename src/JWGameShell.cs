@@ -275,6 +275,7 @@ public class JWGameShell : MonoBehaviour, IProtocolOfAdsManger, IUImessage
                 if (UIMessage.INSTANCE.isMessegeShowing())
                 {
                     UIMessage.INSTANCE.hideAllMessage();
+                    UserInteractionHandler.getInstance().isUserInterfaceEnabled = true;
                 }
                 else
                 {

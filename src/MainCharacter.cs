@@ -505,6 +505,10 @@ public class MainCharacter : CC3Node
 			}
 		}
 		
+		if(nextLevel==null)
+		{
+			return;
+		}
 		Stars[] allStars2=nextLevel.GetComponentsInChildren<Stars>();
 		
 		foreach(Stars s2 in allStars2)

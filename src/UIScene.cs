@@ -1009,6 +1009,8 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 			gamePlayTimeScale += timeChangeSpeed;
 		} else if (desGameTimeScale < gamePlayTimeScale-timeChangeSpeed-0.001f) {
 			gamePlayTimeScale -= timeChangeSpeed;
+		} else {
+			gamePlayTimeScale = desGameTimeScale;
 		}
 		gamePlayDeltaTime = Time.deltaTime * gamePlayTimeScale;	
 		moveThings ();

@@ -30,6 +30,8 @@ public class UIUpgrade : CC3Node {
 		stopAllActions();
 		gameObject.SetActive(true);
 		ZENNEMEXItemFlowUpgradeScene.INSTANCE.refreshCurrentData();
+		//on the first opening the items start after this and each writes the shared button; the selected one shows at last
+		runAction(CCDelayTime.act(0.01f),CCCallFunc.act(ZENNEMEXItemFlowUpgradeScene.INSTANCE,"forceRefreshSelectedItem"));
 		ZENNEMEXUtils.fadeInThings_dur(this,0.3f,false);
 		UIScene.INSTANCE.showBlur();
 		SoundManager_JW.getInstance().playConcurrent("UIboardpopup");

@@ -116,6 +116,19 @@ public class EconomyTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
+	// Job 19: on the first opening the selected item's button shows, not the last item's, and its tap unlocks it.
+	[Fact]
+	public void UpgradeFirstOpeningShowsSelectedItem()
+	{
+		ScreenKit.Scene(220);
+		ScreenKit.Press(ButtonEventType.UIUpgradeOpen);
+		Assert.Equal(Config.getLanFoStr("unlock"), ScreenKit.Text(UIUpgrade.INSTANCE.btnStr));
+		Assert.True(UIUpgrade.INSTANCE.uBtn.GetComponent<Button3D>().isFunctional);
+		ScreenKit.Press(ButtonEventType.UIUpgradeBtn);
+		Assert.Equal(20, ScreenKit.Balance);
+		Assert.Equal(1, ScreenKit.Model.getIntData("jf9e89jj834fj^&Y87f9oi_0"));
+	}
+
 	// Job 19: only as many perk slots show as the first skill's level.
 	[Fact]
 	public void PerkSlotsFollowSkillLevel()

@@ -89,6 +89,17 @@ public class GameplayTests
 		return b;
 	}
 
+	static BadBoss Boss(GameObject segment, float catchSpeed = 1)
+	{
+		GameObject boss = Put(segment, "boss", new Vector3(0.6f, 0.5f, 16));
+		Box(boss, new Vector3(0.2f, 0.2f, 0.2f));
+		BadBoss bb = boss.AddComponent<BadBoss>();
+		bb.catchSpeed = catchSpeed;
+		bb.hairGo = Put(boss, "hair", Vector3.zero, typeof(Cloth));
+		bb.animatorGo = Put(boss, "ani", Vector3.zero, typeof(Animator));
+		return bb;
+	}
+
 	static GameObject Star(GameObject parent, Vector3 local)
 	{
 		GameObject go = Put(parent, "star", local, typeof(MeshRenderer));
@@ -359,19 +370,32 @@ public class GameplayTests
 	[Fact]
 	public void BadBossChasesAndCatches()
 	{
-		SceneObjects s = Play(In("0_0_0", seg =>
-		{
-			GameObject boss = Put(seg, "boss", new Vector3(0.6f, 0.5f, 16));
-			Box(boss, new Vector3(0.2f, 0.2f, 0.2f));
-			BadBoss bb = boss.AddComponent<BadBoss>();
-			bb.hairGo = Put(boss, "hair", Vector3.zero, typeof(Cloth));
-			bb.animatorGo = Put(boss, "ani", Vector3.zero, typeof(Animator));
-		}));
+		SceneObjects s = Play(In("0_0_0", seg => Boss(seg)));
 		Vector3 start = BadBoss.badBossInScene.transform.position;
 		Assert.Same(s.ui.flyingThingContainer.transform, BadBoss.badBossInScene.transform.parent);
 		Assert.True(Until(() => !s.ui.isGameBegin, 1200));
 		Assert.True(UIContinue.INSTANCE.gameObject.activeSelf);
 		Assert.Equal(start, BadBoss.badBossInScene.transform.localPosition);
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	// Job 11: a boss that follows the character past a chapter change falls away and goes; the next chapter's boss appears.
+	[Fact]
+	public void BadBossFallsAwayAfterChapterChange()
+	{
+		List<BadBoss> bosses = new List<BadBoss>();
+		SceneObjects s = Title((name, go) =>
+		{
+			go.GetComponent<SceneContainer>().constantSpeed = 30;
+			if (name == "0_1_1" && bosses.Count == 0 || bosses.Count == 1 && bosses[0] == null) bosses.Add(Boss(go, 0));
+		});
+		UIFistScene.INSTANCE.playGame();
+		Assert.True(Until(() => s.ui.currentLevel != null && s.ui.currentLevel.chapter == 1, 6000));
+		BadBoss first = bosses[0];
+		Assert.Same(first, BadBoss.badBossInScene);
+		Assert.True(Until(() => first == null, 3000));
+		Assert.True(Until(() => BadBoss.badBossInScene != null, 3000));
+		Assert.Same(bosses[1], BadBoss.badBossInScene);
 		Assert.Empty(EngineHost.exceptions);
 	}
 
@@ -516,7 +540,21 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 13: a door zooms, inserts a good random scene for the first doors, then gives back speed and the playing screen.
+	// Job 13: the "stars turn big" item eaten before the next segment loads turns the stars ahead big and fades.
+	[Fact]
+	public void StarsTurnBigBeforeNextSegmentLoads()
+	{
+		List<GameObject> stars = new List<GameObject>();
+		SceneObjects s = Play(In("0_0_0", seg => stars.Add(Star(seg, new Vector3(1, 0, 6)))));
+		Assert.Null(s.ui.allSceneContainer_GO.transform.Cast<Transform>().FirstOrDefault(t => t.position.z > s.ui.inScene.transform.position.z));
+		Items item = Spawn(s, EItemType.ChangeNormalStarToBigStar, s.character.transform.position);
+		EngineHost.RunFrames(60);
+		Assert.Equal(0, item.appearence.GetComponent<MeshRenderer>().material.color.a);
+		Assert.NotNull(stars[0].GetComponent<ItemContainer>());
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	// Job 13: a door stops game time, zooms, inserts a good random scene for the first doors, then gives back full time, speed and the playing screen.
 	[Fact]
 	public void DoorChainInsertsRandomSceneAndRestores()
 	{
@@ -526,12 +564,15 @@ public class GameplayTests
 		Assert.False(UIPlaying.INSTANCE.gameObject.activeSelf);
 		Assert.Equal(0, s.ui.desGameTimeScale);
 		Assert.True(Until(() => EngineHost.scenesLoaded.Any(n => n.StartsWith("ran_")), 400));
+		Assert.Equal(0, s.ui.gamePlayTimeScale);
 		string inserted = EngineHost.scenesLoaded.First(n => n.StartsWith("ran_"));
 		Assert.DoesNotContain("bad", inserted);
 		Assert.DoesNotContain("worst", inserted);
 		Assert.Equal(1, ZENNEMEXGameModel.getInstance().getIntData("SF89ufj43(*U.,m<><k;l"));
 		Assert.True(Until(() => UIPlaying.INSTANCE.gameObject.activeSelf, 300));
 		Assert.Equal(1, s.ui.desGameTimeScale);
+		EngineHost.RunFrames(10);
+		Assert.Equal(1, s.ui.gamePlayTimeScale);
 		Assert.True(s.ui.isGameBegin);
 		Assert.Empty(EngineHost.exceptions);
 	}

@@ -284,7 +284,7 @@ public class ServiceTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 28: on Android, Escape opens the quit box (again closes it); yes shows an interstitial when there is one, then quits.
+	// Job 28: on Android, Escape opens the quit box (again closes it, and taps work again); yes shows an interstitial when there is one, then quits.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -305,6 +305,9 @@ public class ServiceTests
 		EngineHost.PressKey(KeyCode.Escape);
 		EngineHost.Step();
 		Assert.False(messages.isMessegeShowing());
+		TapRig.Tapped button = TapRig.Button<TapRig.Tapped>(1);
+		TapRig.Tap(TapRig.centre);
+		Assert.Equal(1, button.times);
 		EngineHost.PressKey(KeyCode.Escape);
 		EngineHost.Step();
 		Assert.True(messages.isMessegeShowing());
