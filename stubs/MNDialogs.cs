@@ -13,8 +13,8 @@ public enum MNDialogResult
 
 public class MNRatePopUp
 {
-    // The button the player presses: POSITIVE rate, NEGATIVE no, NEUTRAL later.
-    public static MNDialogResult answer = MNDialogResult.NEUTRAL_CLICKED;
+    // The button the player presses, as WHRateManager treats it: POSITIVE rate, NEGATIVE later (asked again), NEUTRAL no.
+    public static MNDialogResult answer = MNDialogResult.NEGATIVE_CLICKED;
     public static int timesShown;
 
     public string title;

@@ -1,5 +1,5 @@
-// Stands in for the ads SDK in namespace Together that IntegratedAdsNetWork drives. An ad is always
-// ready; showing a rewarded placement reports the reward and then the close, an interstitial only
+// Stands in for the ads SDK in namespace Together that IntegratedAdsNetWork drives. Once initialised, an ad
+// is ready for any named placement; showing a rewarded placement reports the reward and then the close, an interstitial only
 // the close. Nothing is drawn and no network is used.
 using System;
 using System.Collections.Generic;
@@ -49,9 +49,10 @@ namespace Together
             new GameObject("TGSDKPreload").AddComponent<TGSDKPreload>();
         }
 
+        // An ad can show once the SDK is initialised and a placement is named.
         public static bool CouldShowAd(string scene)
         {
-            return true;
+            return appId != null && !string.IsNullOrEmpty(scene);
         }
 
         public static void ShowAd(string scene)

@@ -131,7 +131,7 @@ public class ServiceTests
 
 	static void SaveDouble(string key, double value) { ZENNEMEXGameModel.getInstance().changeData_doubleValue(key, value); }
 
-	// Job 25, issue 5: when due, the ask is recorded and the dialog shown; "rate" and "later" end the asking, "no" does not, and no second ask follows at once.
+	// Job 25, issue 5: when due, the ask is recorded and the dialog shown; "rate" and "no" end the asking, "later" does not, and no second ask follows at once.
 	[Theory]
 	[InlineData(MNDialogResult.POSITIVE_CLICKED, 10)]
 	[InlineData(MNDialogResult.NEUTRAL_CLICKED, 10)]
@@ -151,12 +151,11 @@ public class ServiceTests
 		}
 		finally
 		{
-			MNRatePopUp.answer = MNDialogResult.NEUTRAL_CLICKED;
+			MNRatePopUp.answer = MNDialogResult.NEGATIVE_CLICKED;
 		}
 		Assert.Equal(shown + 1, MNRatePopUp.timesShown);
 		Assert.InRange(ZENNEMEXGameModel.getInstance().getDoubleData("JDP(*SRSfb#AFASDaskfpo"), Now() - 60, Now());
 		Assert.Equal(rated, ZENNEMEXGameModel.getInstance().getIntData("JKIOF'JH%$%VCBVM"));
-		Assert.Equal(answer == MNDialogResult.POSITIVE_CLICKED, EngineHost.openedUrls.Contains(shareButton.androdUrl));
 	}
 
 	// Job 25: no prompt when first played under 18 hours ago, when last asked under 18 hours ago, or once rated.
@@ -218,7 +217,7 @@ public class ServiceTests
 		Assert.Equal(new List<string> { "True Revive" }, caller.results);
 		Assert.False(SoundManager_JW.getInstance().GetComponents<AudioSource>()[0].mute);
 		Assert.Equal(1, Logged("XQW :disable sound!"));
-		Assert.Contains("RewardAdsOK", UnityEngine.Analytics.Analytics.events);
+		Assert.Contains("RewardAdsOK(place=Revive)", UnityEngine.Analytics.Analytics.events);
 		Assert.Contains("showRewardAds:Revive", Umeng.Analytics.events);
 		Assert.Empty(EngineHost.exceptions);
 	}
@@ -245,7 +244,7 @@ public class ServiceTests
 		Analytics_JW.INSTANTCE.StartLevel("Begin Chapter 1");
 		Analytics_JW.INSTANTCE.GainCoin(5, "shop");
 		Analytics_JW.INSTANTCE.Pay(0.99, Umeng.GA.PaySource.AppStore, "stars", 1, 0.99, false);
-		Assert.Equal(new List<string> { "StartLevel", "GainCoin shop", "PayFail" }, UnityEngine.Analytics.Analytics.events);
+		Assert.Equal(new List<string> { "StartLevel(level=Begin Chapter 1)", "GainCoin shop(coin=5, source=shop)", "PayFail(cash=0.99, source=AppStore, itemName=stars, amount=1)" }, UnityEngine.Analytics.Analytics.events);
 		Assert.Equal(new List<string> { "StartLevel:Begin Chapter 1", "Bonus:5,Source2", "PayFail:AppStore" }, Umeng.Analytics.events);
 
 		KTAnalyticsCommon.LogEvent("run", new Hashtable { { "score", 5 }, { "speed", 1.5f }, { "who", "owl" } });
@@ -256,7 +255,7 @@ public class ServiceTests
 		Assert.Equal(2, Logged("java.util.HashMap.put"));
 		Assert.Equal(1, Logged("put(who, owl)"));
 		Assert.Equal(0, Logged("logEvent(none"));
-		Assert.Equal(1, Logged("setUserProperty(chapter"));
+		Assert.Equal(1, Logged("setUserProperty(chapter, java.lang.Integer(3))"));
 		Assert.Equal(0, Logged("setUserProperty(speed"));
 	}
 

@@ -37,12 +37,6 @@ namespace UnityEngine
 
 		public void SetColor(string name, Color value) { this.colors[name] = value; }
 
-		public float GetFloat(string name)
-		{
-			float f;
-			return this.floats.TryGetValue(name, out f) ? f : 0f;
-		}
-
 		public void SetFloat(string name, float value) { this.floats[name] = value; }
 	}
 

@@ -53,12 +53,6 @@ namespace UnityEngine
 
 		public static void DestroyObject(Object obj) { Destroy(obj); }
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj)) return;
-			EngineHost.DestroyNow(obj);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
 		public static Object Instantiate(Object original)
@@ -84,9 +78,9 @@ namespace UnityEngine
 		internal bool activeCache;
 		internal bool building;
 		public int layer;
-		public string tag = "Untagged";
+		public string tag;
 
-		public GameObject() : this("New Game Object") { }
+		public GameObject() : this("GameObject") { }
 
 		public GameObject(string name) : this(name, new Type[0]) { }
 
@@ -179,15 +173,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return this.transform.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return this.transform.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return this.transform.GetComponentInParent<T>(); }
-
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in EngineHost.allObjects)
-			{
-				if (!go.destroyed && go.activeInHierarchy && go.name == name) return go;
-			}
-			return null;
-		}
 	}
 
 	public class Component : Object
@@ -416,7 +401,7 @@ namespace UnityEngine
 		{
 			if (!this.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the game object '" + this.name + "' is inactive!");
+				Debug.LogError("StartCoroutine on the inactive " + this.name);
 				return null;
 			}
 			Coroutine co = new Coroutine(this, routine);
@@ -427,9 +412,6 @@ namespace UnityEngine
 	}
 
 	public class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Method)]
 	public class ContextMenu : Attribute
@@ -533,7 +515,6 @@ namespace UnityEngine
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = Build(original, null, map);
-			copy.name = original.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
@@ -590,7 +571,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsNotSerialized) continue;
-					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (!engine && !f.IsPublic) continue;
 					if (!engine && !Serializable(f.FieldType)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}

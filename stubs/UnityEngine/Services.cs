@@ -104,16 +104,7 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, b.ToString());
 		}
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
-
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value); }
 
 		public static int GetInt(string key, int defaultValue = 0)
@@ -121,13 +112,6 @@ namespace UnityEngine
 			string s;
 			int v;
 			return Values.TryGetValue(key, out s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			string s;
-			float v;
-			return Values.TryGetValue(key, out s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue = "")
@@ -197,12 +181,17 @@ namespace UnityEngine
 	public class AndroidJavaObject
 	{
 		protected readonly string className;
+		readonly object[] args;
 
 		public AndroidJavaObject(string className, params object[] args)
 		{
 			this.className = className;
-			Debug.Log("AndroidJavaObject " + className);
+			this.args = args;
+			Debug.Log("AndroidJavaObject " + this);
 		}
+
+		// The class and the constructor's arguments, so that a wrapped value reads as java.lang.Integer(5).
+		public override string ToString() { return this.className + "(" + Args(this.args) + ")"; }
 
 		static string Args(object[] args) { return string.Join(", ", Array.ConvertAll(args ?? new object[0], a => "" + a)); }
 
@@ -285,10 +274,17 @@ namespace UnityEngine.Analytics
 	{
 		public static readonly List<string> events = new List<string>();
 
+		// Each event is kept as its name and values, e.g. StartLevel(level=Begin Chapter 0).
 		public static void CustomEvent(string name, IDictionary<string, object> data)
 		{
-			events.Add(name);
-			Debug.Log("Analytics.CustomEvent " + name);
+			List<string> values = new List<string>();
+			if (data != null)
+			{
+				foreach (KeyValuePair<string, object> pair in data) values.Add(pair.Key + "=" + pair.Value);
+			}
+			string e = name + "(" + string.Join(", ", values) + ")";
+			events.Add(e);
+			Debug.Log("Analytics.CustomEvent " + e);
 		}
 	}
 }
@@ -359,7 +355,6 @@ namespace UnityEngine.UI
 
 		public int currentVertCount { get { return this.vertices.Count; } }
 
-		public void AddVert(UIVertex v) { this.vertices.Add(v); }
 		public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = this.vertices[i]; }
 		public void SetUIVertex(UIVertex vertex, int i) { this.vertices[i] = vertex; }
 	}

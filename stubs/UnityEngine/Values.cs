@@ -45,16 +45,12 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-		public Vector3 normalized { get { return Normalize(this); } }
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static float Magnitude(Vector3 v) { return v.magnitude; }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Normalize(Vector3 v)
 		{
 			float m = v.magnitude;
@@ -63,11 +59,6 @@ namespace UnityEngine
 		public static Vector3 ClampMagnitude(Vector3 v, float max)
 		{
 			return v.magnitude > max ? Normalize(v) * max : v;
-		}
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -143,7 +134,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Norm(ex), Norm(ey), Norm(ez));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Norm(double rad)
@@ -189,14 +179,7 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
 
 		public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
 		public static bool operator !=(Color a, Color b) { return !(a == b); }
@@ -211,8 +194,6 @@ namespace UnityEngine
 		public float y;
 		public float width;
 		public float height;
-
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 	}
 
 	public struct Bounds
@@ -222,7 +203,6 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.extents = size * 0.5f; }
 
-		public Vector3 size { get { return extents * 2f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 
@@ -259,15 +239,15 @@ namespace UnityEngine
 		public float pressure;
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { None, Escape }
 
-	public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
-	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, Japanese = 22, Korean = 23, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41 }
+	public enum SystemLanguage { Chinese, English, French, Japanese, Korean, Spanish, ChineseSimplified, ChineseTraditional }
 
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error, Assert, Warning, Log, Exception }
 
-	public enum ScreenOrientation { Portrait = 1, AutoRotation = 5 }
+	public enum ScreenOrientation { Portrait, AutoRotation }
 
 	public static class Mathf
 	{
