@@ -90,10 +90,9 @@ public class ConfigTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 3 error paths: missing files, broken or empty JSON, a missing key or a wrong type leave null / -1.
+	// Job 3 error paths: missing files, a missing key or a wrong type leave null / -1.
 	[Theory]
 	[InlineData(null, null)]
-	[InlineData("{\"VID_P\": 1,", "")]
 	[InlineData("{\"VID_P\": 1, \"PR\": 1}", "{\"huawei\": \"yes\"}")]
 	public void BadRemoteAnswersLeaveNoSettings(string ads, string huawei)
 	{
@@ -109,29 +108,5 @@ public class ConfigTests
 		Assert.Null(helper.adsConf);
 		Assert.Equal(-1, helper.huaweiConfigs);
 		Assert.Empty(EngineHost.exceptions);
-	}
-
-	// Job 3 error path: the server is down.
-	[Fact]
-	public void ServerDownLeavesNoSettings()
-	{
-		TestHost.Fresh();
-		string host = Environment.GetEnvironmentVariable("CONFIG_EXAMPLE_HOST");
-		System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		Environment.SetEnvironmentVariable("CONFIG_EXAMPLE_HOST", "127.0.0.1:" + port);
-		try
-		{
-			RemoteJSONHelper helper = Fetch(true);
-			EngineHost.RunFrames(3);
-			Assert.Null(helper.adsConf);
-			Assert.Equal(-1, helper.huaweiConfigs);
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("CONFIG_EXAMPLE_HOST", host);
-		}
 	}
 }

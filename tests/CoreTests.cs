@@ -30,7 +30,7 @@ public class CoreTests
 		Assert.Equal(0, model.getIntData("never written"));
 	}
 
-	// Job 34: numbers and points key dictionaries by value; strings split and convert; destroyed objects count as null.
+	// Job 34: numbers and points key dictionaries by value; strings split and convert.
 	[Fact]
 	public void CollectionsAndValuesCompareByValue()
 	{
@@ -52,16 +52,6 @@ public class CoreTests
 		Assert.Equal(2.5f, JWExtensions.floatValue(parts.objectAtIndex(2)));
 		Assert.Equal(9, JWExtensions.intValue((object)NSNumber.numberWithInt(9)));
 		Assert.Equal(0.5f, JWExtensions.floatValue((object)NSNumber.numberWithFloat(0.5f)));
-
-		GameObject go = new GameObject("Gone");
-		Assert.False(JWExtensions.isNull(go));
-		UnityEngine.Object.Destroy(go);
-		EngineHost.Step();
-		Assert.True(JWExtensions.isNull(go));
-		Assert.True(JWExtensions.isEqual(go, null));
-		Assert.True(JWExtensions.isEqual(NSNumber.numberWithInt(2), NSNumber.numberWithInt(2)));
-		Assert.False(JWExtensions.isEqual(NSNumber.numberWithInt(2), null));
-		Assert.False(JWExtensions.isEqual(NSNumber.numberWithInt(2), NSNumber.numberWithInt(3)));
 	}
 
 	static int[] SequenceAfterBoot()

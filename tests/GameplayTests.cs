@@ -307,7 +307,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 10: touching a balloon breaks it, its star is eaten and the balloon goes away.
+	// Job 10: touching a balloon breaks it, it tints away and hides, its star is eaten and the balloon star goes.
 	[Fact]
 	public void BalloonBreaksAndItsStarIsEaten()
 	{
@@ -327,11 +327,16 @@ public class GameplayTests
 			UnityEngine.Object.Destroy(bs.star.GetComponent<BoxCollider>());
 		}));
 		GameObject balloon = bs.balloon;
+		Material paint = balloon.GetComponent<MeshRenderer>().material;
 		Assert.True(Until(() => s.ui.starHaveThisTime > 0, 600));
 		Assert.Equal(1, s.ui.starHaveThisTime);
 		Assert.Same(bs.breakBalloonMesh, balloon.GetComponent<MeshFilter>().mesh);
-		EngineHost.RunFrames(120);
-		Assert.False(balloon != null && balloon.activeInHierarchy);
+		EngineHost.RunFrames(20);
+		Assert.Equal(new Color(1, 1, 1, 0), paint.GetColor("_ColorMultiply"));
+		Assert.False(bs.boomPar.activeSelf);
+		Assert.False(balloon.activeSelf);
+		EngineHost.RunFrames(100);
+		Assert.True(holder == null);
 		Assert.True(s.ui.isGameBegin);
 		Assert.Empty(EngineHost.exceptions);
 	}
@@ -466,6 +471,20 @@ public class GameplayTests
 		Assert.False(UIContinue.INSTANCE.gameObject.activeSelf);
 		Assert.True(s.character.characterFigContainer.activeSelf);
 		Assert.Equal(0, s.character.transform.position.x, 3);
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	// Job 12: a held BackJump is spent on a push-back and the run goes on at speed 8, with no continue screen.
+	[Fact]
+	public void BackJumpIsSpentOnPushBack()
+	{
+		SceneObjects s = Play(null);
+		PlayItemContainer.INSTANCE.eatAnItem(EItemType.BackJump, Spawn(s, EItemType.BackJump, new Vector3(5, 5, 0)));
+		Assert.True(Until(() => PlayItemContainer.INSTANCE.addedTypes[0] == -1));
+		Assert.Equal(8, s.ui.speed, 1);
+		EngineHost.RunFrames(60);
+		Assert.True(s.ui.isGameBegin);
+		Assert.False(UIContinue.INSTANCE.gameObject.activeSelf);
 		Assert.Empty(EngineHost.exceptions);
 	}
 

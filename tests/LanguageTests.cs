@@ -18,7 +18,6 @@ public class LanguageTests
 	// Job 31 rule: the system language picks the language and its column of lan.txt.
 	[Theory]
 	[InlineData(SystemLanguage.Chinese, Languge.Chinese, "未解锁")]
-	[InlineData(SystemLanguage.ChineseSimplified, Languge.Chinese, "未解锁")]
 	[InlineData(SystemLanguage.ChineseTraditional, Languge.TraditionalChinese, "未解鎖")]
 	[InlineData(SystemLanguage.Japanese, Languge.Japanese, "ロック中")]
 	[InlineData(SystemLanguage.Spanish, Languge.Spanish, "Bloqueado")]

@@ -209,7 +209,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 16: when the owl's gift is due it carries a reward ad whose stars land in the balance.
+	// Job 16: when the owl's gift is due it carries it along its path to rest, with a reward ad whose stars land in the balance.
 	[Fact]
 	public void ResultOwlGiftAdAddsStars()
 	{
@@ -220,7 +220,10 @@ public class ScreenTests
 		Assert.True(s.ui.lastOwlGuideAdsTime > 0);
 		Assert.Equal(-1, UIResult.INSTANCE.charaGuideShowedIndex);
 		Assert.True(GuideOwl.INSTANCE.giftBox.activeSelf);
-		Assert.NotEqual(new Vector3(1.081f, -0.082f, 1.206f), GuideOwl.INSTANCE.transform.localPosition);
+		ScreenKit.Wait(25);
+		Vector3 rest = GuideOwl.INSTANCE.transform.localPosition;
+		Assert.Equal(-1.045f, rest.x, 3);
+		Assert.Equal(0.585f, rest.y, 3);
 		ScreenKit.Press(ButtonEventType.OwlGuideAdsPressed);
 		Assert.Contains("250", ScreenKit.Messages());
 		UIMessage.INSTANCE.yesPressed();
@@ -370,7 +373,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 21: the no-ads purchase, unpaid, keeps ads on; restore asks billing; paid, ads go off and the switch shows it, also on the next start.
+	// Job 21: the no-ads purchase, unpaid, keeps ads on; restore asks billing and, with nothing owned, unlocks nothing; paid, ads go off and the switch shows it, also on the next start.
 	[Fact]
 	public void NoAdsPurchaseAndRestore()
 	{
@@ -384,9 +387,15 @@ public class ScreenTests
 		Assert.True(IntegratedAdsNetWork.INSTANCE.isAdsEnabled);
 		Assert.Contains(Config.getLanFoStr("buyfail"), ScreenKit.Messages());
 
+		System.Func<int> restores = () => EngineHost.logs.FindAll(l => l.StartsWith("Billing: restore asked for")).Count;
+		int asked = restores();
 		ConfigButtons()[(int)eConfigButtonType.RestorePurchase].triggerEvent();
-		EngineHost.Step();
-		Assert.Contains(Config.getLanFoStr("处理中"), ScreenKit.Messages());
+		ScreenKit.Wait(0.5f);
+		Assert.Equal(asked + 1, restores());
+		Assert.Equal(0, ScreenKit.Model.getIntData("fajw9084jioadjflg"));
+		Assert.Equal(0, ScreenKit.Model.getIntData("F*ioj)_JLLUIa;'a39"));
+		Assert.True(IntegratedAdsNetWork.INSTANCE.isAdsEnabled);
+		Assert.DoesNotContain(Config.getLanFoStr("restore purchase succeeded"), ScreenKit.Messages());
 
 		billing.paid = true;
 		try
