@@ -280,7 +280,7 @@ namespace UnityEngine.Analytics
 			List<string> values = new List<string>();
 			if (data != null)
 			{
-				foreach (KeyValuePair<string, object> pair in data) values.Add(pair.Key + "=" + pair.Value);
+				foreach (KeyValuePair<string, object> pair in data) values.Add(pair.Key + "=" + Convert.ToString(pair.Value, CultureInfo.InvariantCulture));
 			}
 			string e = name + "(" + string.Join(", ", values) + ")";
 			events.Add(e);
