@@ -14,11 +14,9 @@ public static class Program
 		return go.AddComponent<T>();
 	}
 
-	public static int Main(string[] args)
+	// The Shell scene's objects, inactive while they are put together (as a scene is before it wakes), then woken.
+	public static JWGameShell BuildShell()
 	{
-		int frames = args.Length > 0 ? int.Parse(args[0]) : 300;
-
-		// Inactive while it is put together, as a scene is before it wakes.
 		GameObject shell = new GameObject("Shell");
 		shell.SetActive(false);
 		JWGameShell gameShell = shell.AddComponent<JWGameShell>();
@@ -34,6 +32,13 @@ public static class Program
 		AddService<WHRateManager>(shell, "Rate");
 
 		shell.SetActive(true);
+		return gameShell;
+	}
+
+	public static int Main(string[] args)
+	{
+		int frames = args.Length > 0 ? int.Parse(args[0]) : 300;
+		BuildShell();
 		int ran = EngineHost.RunFrames(frames);
 		Console.WriteLine("Ran " + ran + " frames" + (EngineHost.quitRequested ? "; the game quit." : "."));
 		return EngineHost.exceptions.Count == 0 ? 0 : 1;

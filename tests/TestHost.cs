@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
 using UnityEngine;
-using UnityEngine.Audio;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -54,29 +53,9 @@ public static class TestHost
 		Environment.SetEnvironmentVariable("CONFIG_EXAMPLE_HOST", "127.0.0.1:" + port);
 	}
 
-	static T AddService<T>(GameObject shell) where T : Component
-	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.transform.SetParent(shell.transform, false);
-		return go.AddComponent<T>();
-	}
-
-	// The Shell scene as the start builds it; it wakes when activated.
+	// The Shell scene as the start builds it; it wakes at once.
 	public static JWGameShell BootShell()
 	{
-		GameObject shell = new GameObject("Shell");
-		shell.SetActive(false);
-		JWGameShell gameShell = shell.AddComponent<JWGameShell>();
-		shell.AddComponent<RemoteJSONHelper>();
-		gameShell.debugInfoContainer = new GameObject("DebugInfo");
-		gameShell.spriteSheets = new Sprite[0];
-		AddService<SoundManager_JW>(shell).musicMixer = new AudioMixer();
-		AddService<UserInteractionHandler>(shell);
-		AddService<IntegratedAdsNetWork>(shell);
-		AddService<Analytics_JW>(shell);
-		AddService<IAPUtils_JW>(shell);
-		AddService<WHRateManager>(shell);
-		shell.SetActive(true);
-		return gameShell;
+		return Program.BuildShell();
 	}
 }
