@@ -26,6 +26,7 @@ public class BalloonStar : CC3Node
         isBroke = true;
         stopAllActions();
         if (balloon == null) return;
+        boomPar.SetActive(true);
         balloon.GetComponent<MeshFilter>().mesh = breakBalloonMesh;
         ZENNEMEXUtils.nodeIt(balloon).stopAllActions();
 

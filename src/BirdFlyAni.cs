@@ -43,7 +43,7 @@ public class BirdFlyAni : CC3Node {
     }
 
     public void fadeAway(){
-        ZENNEMEXUtils.fadeOutThings_dur(this, 2f, false);
+        ZENNEMEXUtils.fadeOutThings_dur(this, 0.5f, false);
     }
 
     public void flyFinised()

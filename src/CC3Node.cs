@@ -120,6 +120,10 @@ public class CC3Node : MonoBehaviour
 			return -1f;
 		}
 		AnimationClip clip = component.GetClip(aniName);
+		if (clip == null)
+		{
+			return -1f;
+		}
 		return clip.length;
 	}
 
@@ -190,7 +194,7 @@ public class CC3Node : MonoBehaviour
 		foreach (Transform item in go.transform)
 		{
 			CC3Node cC3Node = item.gameObject.GetComponent<CC3Node>();
-			if (cC3Node.tag == tag)
+			if (cC3Node != null && cC3Node.tag == tag)
 			{
 				return cC3Node;
 			}
@@ -203,7 +207,7 @@ public class CC3Node : MonoBehaviour
 		foreach (Transform item in go.transform)
 		{
 			CC3Node cC3Node = item.gameObject.GetComponent<CC3Node>();
-			if (JWExtensions.isEqualToString(cC3Node.name, name))
+			if (cC3Node != null && JWExtensions.isEqualToString(cC3Node.name, name))
 			{
 				return cC3Node;
 			}
@@ -230,7 +234,7 @@ public class CC3Node : MonoBehaviour
 		CC3Node cC3Node = gameObject.GetComponent<CC3Node>();
 		if (cC3Node == null)
 		{
-			cC3Node = go.AddComponent<CC3Node>();
+			cC3Node = gameObject.AddComponent<CC3Node>();
 			cC3Node.go = gameObject;
 		}
 		return cC3Node;
@@ -302,7 +306,10 @@ public class CC3Node : MonoBehaviour
 			{
 				CC3Animate cC3Animate = (CC3Animate)actionByTag;
 				Animation component = go.GetComponent<Animation>();
-				component.Stop(cC3Animate.aniName);
+				if (component != null)
+				{
+					component.Stop(cC3Animate.aniName);
+				}
 			}
 			allRunningActions.Remove(actionByTag);
 		}

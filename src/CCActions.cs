@@ -123,6 +123,13 @@ public class CCActions
 			
 			cs.curentActionIndex = 0;
 			
+			//a sequence of one action has no pair in the loop below
+			((CCActions)cs.subActions[0]).withinSequence = cs;
+			if(tag != null)
+			{
+				((CCActions)cs.subActions[0]).tag = tag;
+			}
+			
 			//set the sequence property for every action insde
 			for(int i =0;i < cs.subActions.Count-1 ;i++)
 			{
@@ -496,7 +503,7 @@ public class CCActions
 	{
 		ObdaVaniTween.Pause (cc3Node.go);
 		
-		if(actionType == CCActionType_Animate)
+		if(actionType == CCActionType_Animate && cc3Node.go.GetComponent<Animation>() != null)
 		{
 			CC3Animate aniC = (CC3Animate)this;
 			
@@ -513,7 +520,7 @@ public class CCActions
 	{
 		ObdaVaniTween.Resume(cc3Node.go);
 		
-		if(actionType == CCActionType_Animate)
+		if(actionType == CCActionType_Animate && cc3Node.go.GetComponent<Animation>() != null)
 		{
 			CC3Animate aniC = (CC3Animate)this;
 			
@@ -521,7 +528,7 @@ public class CCActions
 			
 			AnimationState aniS = ani[aniC.aniName];
 			
-			aniS.speed=aniC.speed;
+			aniS.speed = aniC.boneAniDur > 0 ? Mathf.Abs(aniS.length/aniC.boneAniDur) : aniC.speed;
 		}
 	}
 }

@@ -93,6 +93,7 @@ internal class Config : NSObject {
 	/// </summary>
 	private void iniLevelTable() {
 		NSMutableArray arr = this.getElements("levels.txt", 2);
+		this.levels.Clear();
 		for (int i = 0; i < JWExtensions.count(arr); i++) {
 			BeanLevels beanLevels = new BeanLevels();
 			NSMutableArray nSMutableArray = (NSMutableArray)arr.objectAtIndex(i);

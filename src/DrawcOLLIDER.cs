@@ -29,7 +29,7 @@ public class DrawcOLLIDER : MonoBehaviour {
 		{
 			this.lineDrawer = base.gameObject.AddComponent<LineRenderer>();
 			this.lineDrawer.SetWidth(0.02f, 0.02f);
-			this.lineDrawer.SetColors(Color.red, Color.red);
+			this.lineDrawer.SetColors(this.color, this.color);
 		}
 	}
 

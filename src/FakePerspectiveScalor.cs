@@ -30,6 +30,7 @@ public class FakePerspectiveScalor : MonoBehaviour {
 
         if (this.willRandomFlip && JWExtensions.arc4random(this) % 100 > 50) {
             this.flipVec = new Vector3(-this.flipVec.x, this.flipVec.y, this.flipVec.z);
+            this.transform.localScale = Vector3.Scale(this.transform.localScale, new Vector3(-1, 1, 1));
         }
     }
 	

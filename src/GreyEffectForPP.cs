@@ -10,6 +10,7 @@ public class GreyEffectForPP : MonoBehaviour {
         Material newMater = Material.Instantiate(this.gameObject.GetComponent<MeshRenderer>().material);
 
         newMater.SetFloat("_basicBright", this.bright);
+        this.gameObject.GetComponent<MeshRenderer>().material = newMater;
 	}
 	
 

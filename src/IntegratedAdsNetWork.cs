@@ -208,9 +208,7 @@ public class IntegratedAdsNetWork : CC3Node
 
         if (!hasInterstitialAds())
         {
-            // Logs a failed show under the current showedAdsType, which still holds the type of
-            // the previous ad.
-            Analytics_JW.INSTANTCE.showInterstitialAds(showedAdsType.ToString(), false);
+            Analytics_JW.INSTANTCE.showInterstitialAds(AdsType.Interstitial.ToString(), false);
             Debug.Log("no interstitial to show!");
             return false;
         }
@@ -242,7 +240,7 @@ public class IntegratedAdsNetWork : CC3Node
                 return false;
             }
             UIMessage.INSTANCE.showMessageWithLanguge(Config.getLanFoStr("Fetching Ads."));
-            Analytics_JW.INSTANTCE.showRewardAds(showedAdsType.ToString(), false);
+            Analytics_JW.INSTANTCE.showRewardAds(type.ToString(), false);
             return false;
         }
 

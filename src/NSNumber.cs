@@ -24,7 +24,7 @@ public class NSNumber : IEquatable<NSNumber> {
 		if(obj == null)
 			return false;
 		else
-			return obj.GetHashCode()==GetHashCode();
+			return obj.data.Equals(data);
 	}
 		public static NSNumber numberWithInt (int x)
 		{

@@ -13,8 +13,8 @@ public class NSValue {
 		}
 
 	/// <summary>
-	/// Hashes the text of both coordinates, so (1.5, 2) hashes "1.5,2"; Equals compares these
-	/// hashes, so equal coordinates act as equal keys.
+	/// Hashes the text of both coordinates, so (1.5, 2) hashes "1.5,2"; Equals compares the
+	/// coordinates, so equal coordinates act as equal keys.
 	/// </summary>
 	public override int GetHashCode()
 	{
@@ -31,7 +31,7 @@ public class NSValue {
 		if(obj == null)
 		return false;
 		else
-		return obj.GetHashCode()==GetHashCode();
+		return obj.Vector2Value().x==Vector2Value().x && obj.Vector2Value().y==Vector2Value().y;
 	}
 		public static NSValue valueWithCGPoint (Vector2 inp)
 		{

@@ -496,7 +496,9 @@ public class SoundManager_JW : MonoBehaviour {
     }
     public void setMusicVolumn (float musicVolumnLocal) {
         musicVolumn = musicVolumnLocal;
-        musicSource.volume = this.musicVolumn * this.bgMusicConf.volumn;
+        if (this.bgMusicConf != null) {
+            musicSource.volume = this.musicVolumn * this.bgMusicConf.volumn;
+        }
     }
 
     //停止所有循环声音

@@ -135,7 +135,7 @@ public class UIPlaying : MonoBehaviour {
 		if(changeNum>=0){
 			resObj.GetComponent<Text>().text = "+"+changeNum;
 		}else{
-			resObj.GetComponent<Text>().text = ""+changeNum;
+			resObj.GetComponent<Text>().text = ""+realChangeNum;
 		}
 		resObj.transform.localScale = new Vector3(0.1f,0.1f,0.1f);
 		ZENNEMEXUtils.nodeIt(resObj).runAction(CCFadeIn.act(0.2f));

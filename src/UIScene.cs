@@ -74,6 +74,7 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 		iniEveryplayDeles ();
 		allSceneContainer = ZENNEMEXUtils.nodeIt (allSceneContainer_GO);
 		charcterPosLimit.x = charcterPosLimit.x * (Screen.width * 16.0f) / (Screen.height * 9.0f);
+		charcterPosLimit.y = charcterPosLimit.y * (Screen.width * 16.0f) / (Screen.height * 9.0f);
 		speed = baseMovingSpeed;
 
 		ItemContainer.isItemGuideShowed = ZENNEMEXGameModel.getInstance ().getIntData ("K)(Fj98t3nioNJMKL:_items") > 0;

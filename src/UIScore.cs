@@ -345,6 +345,7 @@ public class UIScore : MonoBehaviour,IProtocolOfAdsManger
             {
                 StarAniNumber = 0;
                 scoreAniFinish();
+                starHaveNow = ZENNEMEXGameModel.getInstance().getLongData("U(F*jjj3josfe3j(&*Y&F");
             }
             starNowTx.text = string.Empty + (int)StarAniNumber;
             starHaveTx.text = string.Empty + (int)starHaveNow;

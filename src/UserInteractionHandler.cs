@@ -350,7 +350,7 @@ public class UserInteractionHandler : MonoBehaviour
 		{
 			if (item != null && item.delegateGetPriority() >= num && item.delegatePaned(vector, vector2, frameRateAdjust * vector3 * actualSensitivity * sensitivityConfig, TouchPhase.Moved, tempHits))
 			{
-				return;
+				break;
 			}
 		}
 		lastTouchPosition = vector;

@@ -53,7 +53,9 @@ public class ZENNEMEXItemFlowShopScene : CC3Node ,IProtocolOfUserInteraction,Pro
 	
 	void Start(){
 		foreach(GameObject item in allItems){
-			unSelectAni(item.GetComponent<ShopDetail>());
+			if(item.GetComponent<ShopDetail>()!=_chosenItem){
+				unSelectAni(item.GetComponent<ShopDetail>());
+			}
 		}
 	}
 	

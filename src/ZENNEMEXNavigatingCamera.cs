@@ -2,8 +2,8 @@
  * Eases a camera rig each frame toward a target pose, orthographic size and field of view. Awake
  * seeds the targets from the current transform and the child Camera, and Start reads that camera,
  * so Awake must run first. Update works out a per-axis speed, smooths it against the previous
- * frame's speed, and passes it to refreshCameraMove. Rotation and size step by their raw gap to
- * the target, times a factor and UIScene.gamePlayDeltaTime.
+ * frame's speed, and passes it to refreshCameraMove. Rotation steps by its shortest angle to the
+ * target and size by its raw gap, times a factor and UIScene.gamePlayDeltaTime.
  */
 using UnityEngine;
 
@@ -104,7 +104,8 @@ public class ZENNEMEXNavigatingCamera :CC3Node
 				refreshCameraMove (UIScene.gamePlayDeltaTime);
 
 
-				cameraDirectionSpeed = desCameraDirection - gameObject.transform.localEulerAngles;
+				Vector3 nowAngles = gameObject.transform.localEulerAngles;
+				cameraDirectionSpeed = new Vector3 (Mathf.DeltaAngle (nowAngles.x, desCameraDirection.x), Mathf.DeltaAngle (nowAngles.y, desCameraDirection.y), Mathf.DeltaAngle (nowAngles.z, desCameraDirection.z));
 				refreshCameraRotation (UIScene.gamePlayDeltaTime);
 
 				uniformScaleSpeed = desUniformScale - uniformScale;

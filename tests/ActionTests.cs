@@ -113,6 +113,24 @@ public class ActionTests
 		Assert.Null(spinner.getActionByTag("spin"));
 	}
 
+	// Job 6, issue 16: lookups pass over a child without a node, a named child gets a node of its own, a missing clip has no length.
+	[Fact]
+	public void LookupsSkipBareChildrenAndMissingClips()
+	{
+		CC3Node node = Node();
+		SceneFixture.Child(node.gameObject, "bare");
+		CC3Node tagged = CC3Node.nodeWithName("tagged");
+		tagged.tag = 3;
+		node.addChild(tagged);
+		Assert.Same(tagged, node.getNodeTagged(3));
+		Assert.Same(tagged, node.getNodeNamed("tagged"));
+		CC3Node bare = node.getChildGameObjectNamed("bare");
+		Assert.Equal("bare", bare.name);
+		Assert.Same(bare, node.getNodeNamed("bare"));
+		node.gameObject.AddComponent<Animation>();
+		Assert.Equal(-1f, node.getAnimationDuration("none"));
+	}
+
 	// Job 6: pause holds, resume finishes, stop all ends the chain without its call; unscaled-time actions run while time is stopped.
 	[Fact]
 	public void PauseResumeStopAllAndUnscaledTime()

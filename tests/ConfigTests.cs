@@ -39,6 +39,10 @@ public class ConfigTests
 		Assert.Equal("star.plist", ((BeanEffect)config.effectDicTable.objectForKey("1")).plists);
 		Assert.Equal("Starlight", config.charaInfos[14].charaName);
 		Assert.Equal(4, config.charaInfos[14].colstLevel);
+
+		config.reloadLocalConfigs();
+		Assert.Equal(7, config.levels.Count);
+		Assert.Equal(new[] { 1, 2 }, config.levels[0][0].ConvertAll(l => l.ids));
 	}
 
 	// Job 4 rule: setup values parse as key:value pairs and value:weight pairs; a pair without a colon spoils the weights.

@@ -760,4 +760,20 @@ public class GameplayTests
 		Assert.Equal(14, main.levelLength);
 		Assert.Equal(1, main.transform.localScale.z);
 	}
+
+	// Job 8, issue 16: the camera turns the short way to its angle and settles there, past 0 and to a negative angle alike.
+	[Fact]
+	public void CameraTurnsTheShortWayAndSettles()
+	{
+		SceneObjects s = Title();
+		s.camera.desCameraDirection = new Vector3(0, 0, -10);
+		EngineHost.RunFrames(30);
+		Assert.InRange(s.camera.transform.localEulerAngles.z, 350f, 360f);
+		EngineHost.RunFrames(600);
+		Assert.Equal(350f, s.camera.transform.localEulerAngles.z, 0);
+		s.camera.desCameraDirection = new Vector3(0, 0, 10);
+		EngineHost.RunFrames(600);
+		Assert.Equal(10f, s.camera.transform.localEulerAngles.z, 0);
+		Assert.Empty(EngineHost.exceptions);
+	}
 }

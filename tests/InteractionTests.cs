@@ -173,7 +173,10 @@ public class InteractionTests
 		TapRig.Boot();
 		SoundManager_JW sound = SoundManager_JW.getInstance();
 		AudioSource music = Sources()[0];
+		sound.setMusicVolumn(0.3f);
 		sound.playBgMusic("bg1", true);
+		Assert.Equal(0.3f, music.volume, 3);
+		sound.setMusicVolumn(0.6f);
 		Assert.Equal(0.6f, music.volume, 3);
 		Assert.True(music.loop);
 		sound.changeBgMusic("bg1");

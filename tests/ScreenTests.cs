@@ -337,6 +337,10 @@ public class ScreenTests
 	{
 		SceneObjects s = ScreenKit.Scene();
 		BloomOptimized bloom = s.camera.realCamera.GetComponent<BloomOptimized>();
+		GameObject grey = SceneFixture.Child(s.root, "grey", typeof(MeshRenderer), typeof(GreyEffectForPP));
+		EngineHost.Step();
+		Assert.Same(grey, bloom.needGreyEffect);
+		Assert.True(grey.GetComponent<MeshRenderer>().material.HasProperty("_basicBright"));
 		ScreenKit.Press(ButtonEventType.HomeConfigBtn, 0, UIFistScene.INSTANCE.gameObject);
 		Assert.True(UISettings.INSTANCE.gameObject.activeSelf);
 		Assert.True(UISettings.INSTANCE.teamBtn.activeSelf);

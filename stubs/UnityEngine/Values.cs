@@ -272,6 +272,15 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+
+		// The shortest turn from one angle to another, in degrees from -180 to 180.
+		public static float DeltaAngle(float current, float target)
+		{
+			float d = (target - current) % 360f;
+			if (d > 180f) d -= 360f;
+			else if (d < -180f) d += 360f;
+			return d;
+		}
 	}
 
 	public static class Random
