@@ -50,16 +50,15 @@ public class CC3Node : MonoBehaviour
 
 	public static CC3Node node()
 	{
-		GameObject obj = new GameObject();
-		CC3Node result = obj.AddComponent<CC3Node>();
-		return result;
+		GameObject nodeGo = new GameObject();
+		return nodeGo.AddComponent<CC3Node>();
 	}
 
 	public static CC3Node nodeWithName(string name)
 	{
-		CC3Node cC3Node = node();
-		cC3Node.name = name;
-		return cC3Node;
+		CC3Node newNode = node();
+		newNode.name = name;
+		return newNode;
 	}
 
 	public string name
@@ -76,29 +75,29 @@ public class CC3Node : MonoBehaviour
 
 	public void pauseAllActions()
 	{
-		foreach (CCActions allRunningAction in allRunningActions)
+		foreach (CCActions action in allRunningActions)
 		{
-			allRunningAction.pause();
+			action.pause();
 		}
 	}
 
 	public void resumeAllActions()
 	{
-		foreach (CCActions allRunningAction in allRunningActions)
+		foreach (CCActions action in allRunningActions)
 		{
-			allRunningAction.resume();
+			action.resume();
 		}
 	}
 
 	public void addCC3NodeComponenetToChildren()
 	{
-		foreach (Transform item in base.gameObject.transform)
+		foreach (Transform child in base.gameObject.transform)
 		{
-			CC3Node cC3Node = item.gameObject.GetComponent<CC3Node>();
-			if (cC3Node == null)
+			CC3Node childNode = child.gameObject.GetComponent<CC3Node>();
+			if (childNode == null)
 			{
-				cC3Node = item.gameObject.AddComponent<CC3Node>();
-				cC3Node.addCC3NodeComponenetToChildren();
+				childNode = child.gameObject.AddComponent<CC3Node>();
+				childNode.addCC3NodeComponenetToChildren();
 			}
 		}
 	}
@@ -114,12 +113,12 @@ public class CC3Node : MonoBehaviour
 		{
 			return -1f;
 		}
-		Animation component = go.GetComponent<Animation>();
-		if (component == null)
+		Animation ani = go.GetComponent<Animation>();
+		if (ani == null)
 		{
 			return -1f;
 		}
-		AnimationClip clip = component.GetClip(aniName);
+		AnimationClip clip = ani.GetClip(aniName);
 		if (clip == null)
 		{
 			return -1f;
@@ -129,17 +128,16 @@ public class CC3Node : MonoBehaviour
 
 	public void removeAllChildrenWithCleanup(bool isc)
 	{
-		int num = go.transform.childCount - 1;
-		for (int num2 = num; num2 >= 0; num2--)
+		for (int i = go.transform.childCount - 1; i >= 0; i--)
 		{
-			GameObject gameObject = go.transform.GetChild(num2).gameObject;
-			CC3Node cC3Node = gameObject.GetComponent<CC3Node>();
-			if (cC3Node == null)
+			GameObject childGo = go.transform.GetChild(i).gameObject;
+			CC3Node childNode = childGo.GetComponent<CC3Node>();
+			if (childNode == null)
 			{
-				cC3Node = gameObject.AddComponent<CC3Node>();
+				childNode = childGo.AddComponent<CC3Node>();
 			}
-			cC3Node.removeAllChildrenWithCleanup(isc);
-			removeChild(cC3Node);
+			childNode.removeAllChildrenWithCleanup(isc);
+			removeChild(childNode);
 		}
 	}
 
@@ -191,12 +189,12 @@ public class CC3Node : MonoBehaviour
 
 	public CC3Node getNodeTagged(int tag)
 	{
-		foreach (Transform item in go.transform)
+		foreach (Transform child in go.transform)
 		{
-			CC3Node cC3Node = item.gameObject.GetComponent<CC3Node>();
-			if (cC3Node != null && cC3Node.tag == tag)
+			CC3Node childNode = child.gameObject.GetComponent<CC3Node>();
+			if (childNode != null && childNode.tag == tag)
 			{
-				return cC3Node;
+				return childNode;
 			}
 		}
 		return null;
@@ -204,12 +202,12 @@ public class CC3Node : MonoBehaviour
 
 	public CC3Node getNodeNamed(string name)
 	{
-		foreach (Transform item in go.transform)
+		foreach (Transform child in go.transform)
 		{
-			CC3Node cC3Node = item.gameObject.GetComponent<CC3Node>();
-			if (cC3Node != null && JWExtensions.isEqualToString(cC3Node.name, name))
+			CC3Node childNode = child.gameObject.GetComponent<CC3Node>();
+			if (childNode != null && JWExtensions.isEqualToString(childNode.name, name))
 			{
-				return cC3Node;
+				return childNode;
 			}
 		}
 		return null;
@@ -225,19 +223,19 @@ public class CC3Node : MonoBehaviour
 
 	public CC3Node getChildGameObjectNamed(string name)
 	{
-		Transform transform = go.transform.Find(name);
-		if (transform == null)
+		Transform childTransform = go.transform.Find(name);
+		if (childTransform == null)
 		{
 			return null;
 		}
-		GameObject gameObject = transform.gameObject;
-		CC3Node cC3Node = gameObject.GetComponent<CC3Node>();
-		if (cC3Node == null)
+		GameObject childGo = childTransform.gameObject;
+		CC3Node childNode = childGo.GetComponent<CC3Node>();
+		if (childNode == null)
 		{
-			cC3Node = gameObject.AddComponent<CC3Node>();
-			cC3Node.go = gameObject;
+			childNode = childGo.AddComponent<CC3Node>();
+			childNode.go = childGo;
 		}
-		return cC3Node;
+		return childNode;
 	}
 
 	public void runAction(params CCActions[] paras)
@@ -266,16 +264,16 @@ public class CC3Node : MonoBehaviour
 	public void stopAllActions()
 	{
 		ObdaVaniTween.StopOneGameobject(go);
-		Animation component = go.GetComponent<Animation>();
-		if (component != null)
+		Animation ani = go.GetComponent<Animation>();
+		if (ani != null)
 		{
-			component.Stop();
+			ani.Stop();
 		}
 		allRunningActions.RemoveRange(0, allRunningActions.Count);
-		MaterialTintTo component2 = GetComponent<MaterialTintTo>();
-		if (component2 != null)
+		MaterialTintTo tint = GetComponent<MaterialTintTo>();
+		if (tint != null)
 		{
-			UnityEngine.Object.Destroy(component2);
+			UnityEngine.Object.Destroy(tint);
 		}
 	}
 
@@ -286,11 +284,11 @@ public class CC3Node : MonoBehaviour
 
 	public CCActions getActionByTag(string tag)
 	{
-		foreach (CCActions allRunningAction in allRunningActions)
+		foreach (CCActions action in allRunningActions)
 		{
-			if (allRunningAction.tag != null && JWExtensions.isEqualToString(allRunningAction.tag, tag))
+			if (action.tag != null && JWExtensions.isEqualToString(action.tag, tag))
 			{
-				return allRunningAction;
+				return action;
 			}
 		}
 		return null;
@@ -302,13 +300,13 @@ public class CC3Node : MonoBehaviour
 		CCActions actionByTag = getActionByTag(tag);
 		if (actionByTag != null)
 		{
-			if (actionByTag.actionType == 9)
+			if (actionByTag.actionType == CCActions.CCActionType_Animate)
 			{
-				CC3Animate cC3Animate = (CC3Animate)actionByTag;
-				Animation component = go.GetComponent<Animation>();
-				if (component != null)
+				CC3Animate animateAction = (CC3Animate)actionByTag;
+				Animation ani = go.GetComponent<Animation>();
+				if (ani != null)
 				{
-					component.Stop(cC3Animate.aniName);
+					ani.Stop(animateAction.aniName);
 				}
 			}
 			allRunningActions.Remove(actionByTag);

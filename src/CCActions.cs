@@ -72,9 +72,7 @@ public class CCActions
 		{
 			withinSequence.curentActionIndex++;
 			
-			int curentActionIndex = withinSequence.curentActionIndex;
-			
-			if(curentActionIndex >= withinSequence.subActions.Count)
+			if(withinSequence.curentActionIndex >= withinSequence.subActions.Count)
 			{
 				withinSequence.curentActionIndex = 0;
 				withinSequence.  CCActionactionComplete_F98sfFoisjfi9(); 
@@ -133,16 +131,16 @@ public class CCActions
 			//set the sequence property for every action insde
 			for(int i =0;i < cs.subActions.Count-1 ;i++)
 			{
-				CCActions ii = (CCActions)cs.subActions[i];
-				CCActions ii1 = (CCActions)cs.subActions[i+1];
+				CCActions action = (CCActions)cs.subActions[i];
+				CCActions nextAction = (CCActions)cs.subActions[i+1];
 				
-				ii.withinSequence = cs;
-				ii1.withinSequence = cs;
+				action.withinSequence = cs;
+				nextAction.withinSequence = cs;
 
 				if(tag != null)
 				{
-					ii.tag = tag;
-					ii1.tag = tag;
+					action.tag = tag;
+					nextAction.tag = tag;
 				}
 			}
 			
@@ -166,8 +164,7 @@ public class CCActions
 		}
 		else
 		{
-			GameObject go = null;
-			go = cc3Node.go;
+			GameObject go = cc3Node.go;
 			
 			List<object> para = new List<object>();
 			
@@ -226,7 +223,7 @@ public class CCActions
 			}
 			else if(actionType == CCActionType_MoveTo2D)
 			{
-				RectTransform transC = (RectTransform)go.GetComponent<RectTransform>();
+				RectTransform transC = go.GetComponent<RectTransform>();
 				
 				Vector2 ori = transC.anchoredPosition;
 				
@@ -242,7 +239,7 @@ public class CCActions
 			}
 			else if(actionType == CCActionType_MoveBy2D)
 			{
-				RectTransform transC = (RectTransform)go.GetComponent<RectTransform>();
+				RectTransform transC = go.GetComponent<RectTransform>();
 				
 				Vector2 ori = transC.anchoredPosition;
 				

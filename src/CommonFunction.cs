@@ -273,10 +273,10 @@ public static class JWExtensions
 	{
 		return arr.count;
 	}
-	public static NSMutableArray componentsSeparatedByString (this object arr, string ggg)
+	public static NSMutableArray componentsSeparatedByString (this object str, string separator)
 	{
-		string [] asd = ((string)arr).Split (new string[]{ggg}, StringSplitOptions.None);
-		return NSMutableArray.arrayCopyFrom (asd);
+		string [] parts = ((string)str).Split (new string[]{separator}, StringSplitOptions.None);
+		return NSMutableArray.arrayCopyFrom (parts);
 	}
 	public static bool isEqualToString (this string  ori, string comp)
 	{
@@ -313,7 +313,7 @@ public static class JWExtensions
 	}
 	public static CC3Node copy (this CC3Node no)
 	{
-		GameObject noInstantiate = (GameObject)GameObject.Instantiate (no.go);
+		GameObject noInstantiate = GameObject.Instantiate (no.go);
 		CC3Node ccNode = noInstantiate.GetComponent<CC3Node> ();
 		CC3Node ccNode2 = null;
 		if (ccNode != null) {

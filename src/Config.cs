@@ -96,14 +96,14 @@ internal class Config : NSObject {
 		this.levels.Clear();
 		for (int i = 0; i < JWExtensions.count(arr); i++) {
 			BeanLevels beanLevels = new BeanLevels();
-			NSMutableArray nSMutableArray = (NSMutableArray)arr.objectAtIndex(i);
-			beanLevels.ids = int.Parse((string)nSMutableArray.objectAtIndex(0));
-			beanLevels.file = (string)nSMutableArray.objectAtIndex(1);
-			beanLevels.chapter = int.Parse((string)nSMutableArray.objectAtIndex(2));
-			beanLevels.part = int.Parse((string)nSMutableArray.objectAtIndex(3));
-			beanLevels.difficulty = int.Parse((string)nSMutableArray.objectAtIndex(4));
-			beanLevels.chance = int.Parse((string)nSMutableArray.objectAtIndex(5));
-			beanLevels.partLevelNum = int.Parse((string)nSMutableArray.objectAtIndex(6));
+			NSMutableArray singleArray_l = (NSMutableArray)arr.objectAtIndex(i);
+			beanLevels.ids = int.Parse((string)singleArray_l.objectAtIndex(0));
+			beanLevels.file = (string)singleArray_l.objectAtIndex(1);
+			beanLevels.chapter = int.Parse((string)singleArray_l.objectAtIndex(2));
+			beanLevels.part = int.Parse((string)singleArray_l.objectAtIndex(3));
+			beanLevels.difficulty = int.Parse((string)singleArray_l.objectAtIndex(4));
+			beanLevels.chance = int.Parse((string)singleArray_l.objectAtIndex(5));
+			beanLevels.partLevelNum = int.Parse((string)singleArray_l.objectAtIndex(6));
 
 			// Only one new list is appended per row. Chapters must therefore appear in order
 			// starting at 0, and a row may name at most the next unused chapter; a jump such as 0
@@ -130,13 +130,13 @@ internal class Config : NSObject {
 		this.costs = new List<BeanCosts>();
 		for (int i = 0; i < JWExtensions.count(arr); i++) {
 			BeanCosts beanCosts = new BeanCosts();
-			NSMutableArray nSMutableArray = (NSMutableArray)arr.objectAtIndex(i);
-			beanCosts.type = int.Parse((string)nSMutableArray.objectAtIndex(0));
-			beanCosts.cost[0] = int.Parse((string)nSMutableArray.objectAtIndex(1));
-			beanCosts.cost[1] = int.Parse((string)nSMutableArray.objectAtIndex(2));
-			beanCosts.cost[2] = int.Parse((string)nSMutableArray.objectAtIndex(3));
-			beanCosts.cost[3] = int.Parse((string)nSMutableArray.objectAtIndex(4));
-			beanCosts.cost[4] = int.Parse((string)nSMutableArray.objectAtIndex(5));
+			NSMutableArray singleArray_l = (NSMutableArray)arr.objectAtIndex(i);
+			beanCosts.type = int.Parse((string)singleArray_l.objectAtIndex(0));
+			beanCosts.cost[0] = int.Parse((string)singleArray_l.objectAtIndex(1));
+			beanCosts.cost[1] = int.Parse((string)singleArray_l.objectAtIndex(2));
+			beanCosts.cost[2] = int.Parse((string)singleArray_l.objectAtIndex(3));
+			beanCosts.cost[3] = int.Parse((string)singleArray_l.objectAtIndex(4));
+			beanCosts.cost[4] = int.Parse((string)singleArray_l.objectAtIndex(5));
 			this.costs.Add(beanCosts);
 		}
 	}
@@ -158,13 +158,13 @@ internal class Config : NSObject {
 		this.multiLan.Add(Languge.Korean, new Dictionary<string, string>());
 		// The header row sets how many columns are read from every data row, so each data row
 		// needs at least that many cells.
-		NSMutableArray txt = (NSMutableArray)arr.objectAtIndex(0);
+		NSMutableArray headerRow = (NSMutableArray)arr.objectAtIndex(0);
 		for (int i = 1; i < JWExtensions.count(arr); i++) {
-			NSMutableArray nSMutableArray = (NSMutableArray)arr.objectAtIndex(i);
-			string key = (string)nSMutableArray.objectAtIndex(0);
+			NSMutableArray singleArray_l = (NSMutableArray)arr.objectAtIndex(i);
+			string key = (string)singleArray_l.objectAtIndex(0);
 			// Column 1 and any column past 7 fall through to English. Columns 2 to 7 map to
 			// Chinese, Japanese, Spanish, French, TraditionalChinese and Korean.
-			for (int s = 1; s < JWExtensions.count(txt); s++) {
+			for (int s = 1; s < JWExtensions.count(headerRow); s++) {
 				Languge language = Languge.English;
 				if (s == 2) {
 					language = Languge.Chinese;
@@ -179,11 +179,11 @@ internal class Config : NSObject {
 				} else if (s == 7) {
 					language = Languge.Korean;
 				}
-				Dictionary<string, string> dic = (Dictionary<string, string>)this.multiLan[language];
+				Dictionary<string, string> dic = this.multiLan[language];
 				// Dictionary.Add throws if a key appears twice. Column 1 and any column past 7 all
 				// write to the English dictionary, so the same key can collide even within one
 				// row.
-				dic.Add(key, (string)nSMutableArray.objectAtIndex(s));
+				dic.Add(key, (string)singleArray_l.objectAtIndex(s));
 			}
 		}
 	}

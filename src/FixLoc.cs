@@ -15,15 +15,15 @@ public class FixLoc : MonoBehaviour {
                 temp = this.transform.localPosition;
             }
 
-            if (fixLoc.x > (int)-99999) {
+            if (fixLoc.x > -99999) {
                 fixLoc.x = this.temp.x;
             }
 
-            if (fixLoc.y > (int)-99999) {
+            if (fixLoc.y > -99999) {
                 fixLoc.y = this.temp.y;
             }
 
-            if (fixLoc.z > (int)-99999) {
+            if (fixLoc.z > -99999) {
                 fixLoc.z = this.temp.z;
             }
         }
@@ -37,15 +37,15 @@ public class FixLoc : MonoBehaviour {
             temp = this.transform.localPosition;
         }
 
-        if (fixLoc.x > (int)-99999) {
+        if (fixLoc.x > -99999) {
             temp.x = this.fixLoc.x;
         }
 
-        if (fixLoc.y > (int)-99999) {
+        if (fixLoc.y > -99999) {
             temp.y = this.fixLoc.y;
         }
 
-        if (fixLoc.z > (int)-99999) {
+        if (fixLoc.z > -99999) {
             temp.z = this.fixLoc.z;
         }
 
