@@ -110,9 +110,9 @@ public class GuideOwl : CC3Node, IUImessage {
 
         this.guideOwlFlyAway();
 
-        int i = ZENNEMEXGameModel.getInstance().getIntData("FOJIIE(*U#BNmHM<><:R");
-        i = Mathf.Min(20, i);
-        int rstar = UIBuyStarWithAds.INSTANCE.getRstar(i);
+        int times = ZENNEMEXGameModel.getInstance().getIntData("FOJIIE(*U#BNmHM<><:R");
+        times = Mathf.Min(20, times);
+        int rstar = UIBuyStarWithAds.INSTANCE.getRstar(times);
         UIMessage.INSTANCE.chooseBoxDelegate = this;
         UIMessage.INSTANCE.showMessageWithLanguge((string.Empty + rstar), 0.3f, EUIMessageWindowType.yesOrNo, new Vector2(1f, 1f));
 

@@ -49,21 +49,21 @@ public class ItemContainer : MonoBehaviour {
     }
 
     private EItemType getItemChanceFromSkillAndChooseAnItem() {
-        int useGuyStatus = ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_" + 10);
+        int itemChanceLevel = ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_" + (int)ESkillType.IncreaseItemChance);
 
-        if (!this.isMustAddItemIgnoreItemChance && JWExtensions.arc4random(this) % 100 > 40 + useGuyStatus * 15) {
+        if (!this.isMustAddItemIgnoreItemChance && JWExtensions.arc4random(this) % 100 > 40 + itemChanceLevel * 15) {
              return EItemType.BigStar;
         }
 
-        var upgradeLevels = new List<int>();
+        var weights = new List<int>();
         var eItemtypes = new List<EItemType>();
 
-        int magnetLevel = ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_" + 11);
+        int decreaseBadItemsLevel = ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_" + (int)ESkillType.DecreaseBadItems);
         int sum = 0;
         for (int i=0; i<6; i++) {
-            int l = ZENNEMEXGameModel.INSTANCE.getIntData("jf9e89jj834fj^&Y87f9oi_" + i);
+            int skillLevel = ZENNEMEXGameModel.INSTANCE.getIntData("jf9e89jj834fj^&Y87f9oi_" + i);
 
-            if (l > 0) {
+            if (skillLevel > 0) {
                 var type = ZENNEMEXUtils.changeUpgradeTypeToItemType((ESkillType)i);
 
                 if (type == EItemType.ChangeNormalStarToBigStar && !this.withChangeToBigStarItem) {
@@ -72,7 +72,7 @@ public class ItemContainer : MonoBehaviour {
 
                 if (checkCanAdd(type)) {
                     eItemtypes.Add(type);
-                    upgradeLevels.Add(100);
+                    weights.Add(100);
                     sum += 100;
                 }
 
@@ -81,9 +81,9 @@ public class ItemContainer : MonoBehaviour {
                 if (bad != EItemType.NoSuchItem) {
                     if (checkCanAdd(bad)) {
                         eItemtypes.Add(bad);
-                        int sX = (100 - 19 * magnetLevel + UIScene.INSTANCE.loadedLevelNum);
-                        upgradeLevels.Add(sX);
-                        sum += sX;
+                        int badItemWeight = (100 - 19 * decreaseBadItemsLevel + UIScene.INSTANCE.loadedLevelNum);
+                        weights.Add(badItemWeight);
+                        sum += badItemWeight;
                     }
                 }
             }
@@ -91,28 +91,28 @@ public class ItemContainer : MonoBehaviour {
 
         if (checkCanAdd(EItemType.God)) {
             eItemtypes.Add(EItemType.God);
-            upgradeLevels.Add(100);
+            weights.Add(100);
             sum += 100;
         }
 
         if (checkCanAdd(EItemType.Die)) {
             eItemtypes.Add(EItemType.Die);
-            int sX = (100 - 19 * magnetLevel + UIScene.INSTANCE.loadedLevelNum);
-            upgradeLevels.Add(sX);
-            sum += sX;
+            int badItemWeight = (100 - 19 * decreaseBadItemsLevel + UIScene.INSTANCE.loadedLevelNum);
+            weights.Add(badItemWeight);
+            sum += badItemWeight;
         }
 
         if (eItemtypes.Count <= 0) {
             return EItemType.NoSuchItem;
         }
 
-        int it = ZENNEMEXUtils.caculateWeight_ListOfWeight_withSum(upgradeLevels, sum);
+        int chosenIndex = ZENNEMEXUtils.caculateWeight_ListOfWeight_withSum(weights, sum);
 
-        if (eItemtypes[it] == EItemType.Door) {
+        if (eItemtypes[chosenIndex] == EItemType.Door) {
             Debug.Log("ha");
         }
 
-        return (eItemtypes[it]);
+        return (eItemtypes[chosenIndex]);
     }
 
     private EItemType it = EItemType.BigStar;                                            
@@ -139,7 +139,7 @@ public class ItemContainer : MonoBehaviour {
             this.it = (EItemType)JWGameShell.getInstance().testItemID;
         }
 
-        this.item = (GameObject)GameObject.Instantiate(UIScene.INSTANCE.items[(int)this.it]);
+        this.item = GameObject.Instantiate(UIScene.INSTANCE.items[(int)this.it]);
         this.item.GetComponent<Items>().willAddSpeed = this.willItemAddSpeed;
         this.item.transform.SetParent(this.transform, false);
         item.transform.eulerAngles = Vector3.zero;

@@ -20,8 +20,8 @@ public class JWSkewY : BaseMeshEffect
         for (int i = 0; i < vh.currentVertCount; i++)
         {
             vh.PopulateUIVertex(ref vertex, i);
-            Vector2 temp = ZENNEMEXUtils.roatatX_Y_byAngle(vertex.position.x, vertex.position.y, skewY);
-            vertex.position = new Vector3(vertex.position.x, temp.y, vertex.position.z);
+            Vector2 rotated = ZENNEMEXUtils.roatatX_Y_byAngle(vertex.position.x, vertex.position.y, skewY);
+            vertex.position = new Vector3(vertex.position.x, rotated.y, vertex.position.z);
             vh.SetUIVertex(vertex, i);
         }
     }

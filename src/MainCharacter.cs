@@ -143,9 +143,8 @@ public class MainCharacter : CC3Node
 	   	return;
 	   }
 	   
-	   BoxCollider b1=blockColi;
 	   EColiNodeType eType=EColiNodeType.star;
-	   if(b1.bounds.Intersects(other.bounds))
+	   if(blockColi.bounds.Intersects(other.bounds))
 	   {
 	   	    eType=EColiNodeType.block;
 	   }
@@ -615,30 +614,30 @@ public class MainCharacter : CC3Node
 	{
 		hideDragPar();
 		
-		GameObject el1=dragParRed;
+		GameObject dragPar=dragParRed;
 		if(type==0)
 		{
-			el1=dragParRed;
+			dragPar=dragParRed;
 		}
 		else if(type==1)
 		{
-			el1=dragParYellow;
+			dragPar=dragParYellow;
 		}
 		else if(type==2)
 		{
-			el1=dragParBlue;
+			dragPar=dragParBlue;
 		}
 		else if(type==3)
 		{
-			el1=dragParGrey;
+			dragPar=dragParGrey;
 		}
 		else if(type==4)
 		{
-			el1=dragParBlink;
+			dragPar=dragParBlink;
 		}
 		
-		el1.SetActive(true);
-		ParticleSystem pSys=el1.GetComponent<ParticleSystem>();
+		dragPar.SetActive(true);
+		ParticleSystem pSys=dragPar.GetComponent<ParticleSystem>();
 		ZENNEMEXUtils.particleReplay(pSys);
 	}
 }

@@ -18,7 +18,7 @@ public class OnlyShowWhenHasSkill : MonoBehaviour
 
     public void refreshData()
     {
-        int curState = ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_" + 6);
+        int curState = ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_" + (int)ESkillType.GiftAtBegin);
 
         if (curState != lastState)
         {

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class OwlGoAway : MonoBehaviour
 {
-    bool isDe;
+    bool isGoingAway;
 	void Update () 
     {
-        if (transform.position.z > 15.59f && !isDe)
+        if (transform.position.z > 15.59f && !isGoingAway)
         {
-            isDe = true;
+            isGoingAway = true;
             ZENNEMEXUtils.nodeIt(gameObject).runAction(new CCActions[] { 
                 
                CC3ScaleTo.act(1,new Vector3(0.01f,0.01f,0.01f)),

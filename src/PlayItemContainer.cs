@@ -165,7 +165,7 @@ public class PlayItemContainer : MonoBehaviour {
     }
     void animateIcon(int index,bool isAddOrMinus)
     {
-        GameObject iconCopy = Instantiate(itemIcons[index].gameObject) as GameObject;
+        GameObject iconCopy = Instantiate(itemIcons[index].gameObject);
         iconCopy.transform.SetParent(transform, false);
 
         foreach (Transform t in iconCopy.transform)
@@ -245,7 +245,7 @@ public class PlayItemContainer : MonoBehaviour {
         addedNum[itemIndex]--;
         if (addedNum[itemIndex] <= 0)
         {
-            if (addedTypes[itemIndex] == 0)
+            if (addedTypes[itemIndex] == (int)EItemType.SuckDistanceIncrease)
             {
                 UIScene.INSTANCE.mainCS.suckEffect.GetComponent<ParticleSystem>().Stop();
             }

@@ -94,8 +94,8 @@ public class SceneContainer : CC3Node {
 	}
 
 	public void refreshAllData() {
-		foreach (IRefreshData singelSkill_l in this.dataDeles) {
-			singelSkill_l.refreshData();
+		foreach (IRefreshData dataDele_l in this.dataDeles) {
+			dataDele_l.refreshData();
 		}
 	}
 
@@ -112,7 +112,7 @@ public class SceneContainer : CC3Node {
 		// Negative once the character has moved past this segment's origin. The character counts
 		// as inside while the value is between 0 and -levelLength.
 		float distance_l = base.transform.position.z - UIScene.INSTANCE.mainCharacter.transform.position.z;
-		if (distance_l < -30.01f) {
+		if (distance_l < JWConst.CDestroyLevelDistanceBack) {
 			GameObject.Destroy(this.gameObject);
 			SceneManager.UnloadSceneAsync(this.name);
 
@@ -170,7 +170,7 @@ public class SceneContainer : CC3Node {
 		// Runs at most once per segment, and only for level title segments after the game has
 		// begun.
 		if (name.Contains("leveltitle") && !this.alreadyAddedStar && UIScene.INSTANCE.isGameBegin) {
-			int skill7Lv = ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_" + 7);
+			int skill7Lv = ZENNEMEXGameModel.getInstance().getIntData("jf9e89jj834fj^&Y87f9oi_" + (int)ESkillType.DoubleStarWhenFinishLevel);
 			if (skill7Lv > 0 && UIScene.INSTANCE.starHaveThisTime > 10) {
 				this.alreadyAddedStar = true;
 				SoundManager_JW.getInstance().playConcurrent("stardouble");

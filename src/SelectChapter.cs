@@ -144,8 +144,7 @@ public class SelectChapter : CC3Node {
 
 		hideAllChaps();
 		
-		int i=currentLevelIndex;
-		charps[i].SetActive(true);
+		charps[currentLevelIndex].SetActive(true);
 		
 	}
 	

@@ -318,12 +318,12 @@ public class SoundManager_JW : MonoBehaviour {
         return audioSource;
     }
 
-    IEnumerator removeSingletonSound (AudioSource test, float delayTime) {
+    IEnumerator removeSingletonSound (AudioSource source, float delayTime) {
 
         yield return new WaitForSeconds(delayTime);
 
 
-        test.Stop();
+        source.Stop();
 
 
 
@@ -331,7 +331,7 @@ public class SoundManager_JW : MonoBehaviour {
             this.allLoopedSounds.Remove(this.name);
         }
 
-        Destroy(test);
+        Destroy(source);
     }
 
 

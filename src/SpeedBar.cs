@@ -9,7 +9,7 @@ public class SpeedBar : MonoBehaviour {
 	
 	}
 	
-	float scc;
+	float barScale;
 	
 	float pw=1.4f;
 	
@@ -26,9 +26,9 @@ public class SpeedBar : MonoBehaviour {
 			barFrame.SetActive(true);
 		}
 		
-		scc=Mathf.Pow(Mathf.Max(0,UIScene.INSTANCE.speed),pw)/Mathf.Pow(UIScene.INSTANCE.baseMaxMoveSpeed[UIScene.INSTANCE.inScene.charpId],pw);
-		scc=Mathf.Clamp01(scc);
+		barScale=Mathf.Pow(Mathf.Max(0,UIScene.INSTANCE.speed),pw)/Mathf.Pow(UIScene.INSTANCE.baseMaxMoveSpeed[UIScene.INSTANCE.inScene.charpId],pw);
+		barScale=Mathf.Clamp01(barScale);
 		
-		bar.transform.localScale=new Vector3(scc,1,1);
+		bar.transform.localScale=new Vector3(barScale,1,1);
 	}
 }

@@ -21,7 +21,7 @@ public class Stars : CC3Node, ICollisionWithPlayer {
 			return;
 		}
 
-		int sugarLevel = ZENNEMEXGameModel.INSTANCE.getIntData("jf9e89jj834fj^&Y87f9oi_"+9);
+		int sugarLevel = ZENNEMEXGameModel.INSTANCE.getIntData("jf9e89jj834fj^&Y87f9oi_"+(int)ESkillType.BigStarBaseShowChance);
 		// && binds tighter than ||, so the random check applies only to a non-balloon star, while
 		// willForceToChangeToBigStar alone is enough; canChangeToBigStar gates both. The chance is
 		// 5+2×level percent, so level 3 gives 11.
@@ -45,7 +45,7 @@ public class Stars : CC3Node, ICollisionWithPlayer {
 		if(willRandomPosition){
 			this.transform.localPosition = new Vector3(p.x, p.y, this.transform.localPosition.z);
 		}
-		SceneContainer sce = GetComponentInParent<SceneContainer>()  as SceneContainer;
+		SceneContainer sce = GetComponentInParent<SceneContainer>();
 		inCharpIndex = (int)sce.gameLevelParams.x;
 		if(this.GetComponent<MeshRenderer>().sharedMaterial!=UIScene.INSTANCE.starMat[inCharpIndex]){
 			this.GetComponent<MeshRenderer>().sharedMaterial = UIScene.INSTANCE.starMat[inCharpIndex];
