@@ -85,7 +85,7 @@ public class Button3D : CC3Node, IProtocolOfUserInteraction
 
 		if(UserInteractionHandler.getInstance() != null)
 		{
-            UserInteractionHandler.getInstance().addGestureDelegate(this, 0);
+            UserInteractionHandler.getInstance().addGestureDelegate(this, UserInteractionHandler.kTouchType_Tap);
 		}
 
 		if(isSelected && isSwitchButton)

@@ -142,40 +142,40 @@ public class UserInteractionHandler : MonoBehaviour
 
 	public void addGestureDelegate(IProtocolOfUserInteraction del, int touchType)
 	{
-		if (touchType == 0 && !tapDelagetes.Contains(del))
+		if (touchType == kTouchType_Tap && !tapDelagetes.Contains(del))
 		{
-			int num = 0;
-			bool flag = false;
+			int insertIndex = 0;
+			bool inserted = false;
 			foreach (IProtocolOfUserInteraction tapDelaget in tapDelagetes)
 			{
 				if (del.delegateGetPriority() >= tapDelaget.delegateGetPriority())
 				{
-					tapDelagetes.Insert(num, del);
-					flag = true;
+					tapDelagetes.Insert(insertIndex, del);
+					inserted = true;
 					break;
 				}
-				num++;
+				insertIndex++;
 			}
-			if (!flag)
+			if (!inserted)
 			{
 				tapDelagetes.Add(del);
 			}
 		}
-		if (touchType == 1 && !panDelagetes.Contains(del))
+		if (touchType == kTouchType_Pan && !panDelagetes.Contains(del))
 		{
-			int num2 = 0;
-			bool flag2 = false;
+			int insertIndex = 0;
+			bool inserted = false;
 			foreach (IProtocolOfUserInteraction panDelaget in panDelagetes)
 			{
 				if (del.delegateGetPriority() >= panDelaget.delegateGetPriority())
 				{
-					panDelagetes.Insert(num2, del);
-					flag2 = true;
+					panDelagetes.Insert(insertIndex, del);
+					inserted = true;
 					break;
 				}
-				num2++;
+				insertIndex++;
 			}
-			if (!flag2)
+			if (!inserted)
 			{
 				panDelagetes.Add(del);
 			}
@@ -286,8 +286,8 @@ public class UserInteractionHandler : MonoBehaviour
 	private void touchBegain(Vector2 position)
 	{
 		isInteractionDeclared = false;
-		double num = this.timeIntervalSince1970();
-		if (num - lastTapTime < 0.3f)
+		double now = this.timeIntervalSince1970();
+		if (now - lastTapTime < 0.3f)
 		{
 			lastTapTime = 0.0;
 			Debug.Log("Double Tap Detect");
@@ -298,33 +298,33 @@ public class UserInteractionHandler : MonoBehaviour
 		}
 		else
 		{
-			lastTapTime = num;
+			lastTapTime = now;
 		}
 		startTouchPosition = position;
 		lastTouchPosition = startTouchPosition;
 		Ray ray = UIScene.INSTANCE.mainNavCamera.realCamera.ScreenPointToRay(position);
 		int layerMask = ~(1 << 5);
-		RaycastHit[] array = Physics.RaycastAll(ray, 99999f, layerMask);
-		Ray ray2 = UIScene.INSTANCE.uiCamera.ScreenPointToRay(position);
+		RaycastHit[] worldHits = Physics.RaycastAll(ray, 99999f, layerMask);
+		Ray uiRay = UIScene.INSTANCE.uiCamera.ScreenPointToRay(position);
 		layerMask = 1 << 5;
-		RaycastHit[] array2 = Physics.RaycastAll(ray2, 9999f, layerMask);
-		tempHits = new RaycastHit[array.Length + array2.Length];
-		Array.Copy(array, tempHits, array.Length);
-		Array.Copy(array2, 0, tempHits, array.Length, array2.Length);
-		List<IProtocolOfUserInteraction> list = new List<IProtocolOfUserInteraction>(tapDelagetes);
-		List<IProtocolOfUserInteraction> list2 = new List<IProtocolOfUserInteraction>(panDelagetes);
-		int num2 = -999999;
-		foreach (IProtocolOfUserInteraction item2 in list)
+		RaycastHit[] uiHits = Physics.RaycastAll(uiRay, 9999f, layerMask);
+		tempHits = new RaycastHit[worldHits.Length + uiHits.Length];
+		Array.Copy(worldHits, tempHits, worldHits.Length);
+		Array.Copy(uiHits, 0, tempHits, worldHits.Length, uiHits.Length);
+		List<IProtocolOfUserInteraction> tapDelegatesCopy = new List<IProtocolOfUserInteraction>(tapDelagetes);
+		List<IProtocolOfUserInteraction> panDelegatesCopy = new List<IProtocolOfUserInteraction>(panDelagetes);
+		int minPanPriority = -999999;
+		foreach (IProtocolOfUserInteraction tapDelegate in tapDelegatesCopy)
 		{
-			if (item2 != null && item2.delegateTappedDownWithHits(tempHits))
+			if (tapDelegate != null && tapDelegate.delegateTappedDownWithHits(tempHits))
 			{
-				num2 = item2.delegateGetPriority();
+				minPanPriority = tapDelegate.delegateGetPriority();
 				break;
 			}
 		}
-		foreach (IProtocolOfUserInteraction item3 in list2)
+		foreach (IProtocolOfUserInteraction panDelegate in panDelegatesCopy)
 		{
-			if (item3 != null && item3.delegateGetPriority() >= num2 && item3.delegatePaned(startTouchPosition, new Vector2(0f, 0f), new Vector2(0f, 0f), TouchPhase.Began, tempHits))
+			if (panDelegate != null && panDelegate.delegateGetPriority() >= minPanPriority && panDelegate.delegatePaned(startTouchPosition, new Vector2(0f, 0f), new Vector2(0f, 0f), TouchPhase.Began, tempHits))
 			{
 				break;
 			}
@@ -333,9 +333,8 @@ public class UserInteractionHandler : MonoBehaviour
 
 	private void touchMoved(Vector2 position)
 	{
-		Vector2 vector = position;
-		Vector2 vector2 = vector - lastTouchPosition;
-		if (vector2.x == 0f && vector2.y == 0f)
+		Vector2 translation = position - lastTouchPosition;
+		if (translation.x == 0f && translation.y == 0f)
 		{
 			return;
 		}
@@ -343,17 +342,17 @@ public class UserInteractionHandler : MonoBehaviour
 		{
 			return;
 		}
-		Vector2 vector3 = vector2 / Time.deltaTime;
-		int num = -999999;
+		Vector2 velocity = translation / Time.deltaTime;
+		int minPanPriority = -999999;
 		frameRateAdjust = JWGameShell.INSTANCE.averageFrameRate / 60f;
-		foreach (IProtocolOfUserInteraction item in panDelagetes)
+		foreach (IProtocolOfUserInteraction panDelegate in panDelagetes)
 		{
-			if (item != null && item.delegateGetPriority() >= num && item.delegatePaned(vector, vector2, frameRateAdjust * vector3 * actualSensitivity * sensitivityConfig, TouchPhase.Moved, tempHits))
+			if (panDelegate != null && panDelegate.delegateGetPriority() >= minPanPriority && panDelegate.delegatePaned(position, translation, frameRateAdjust * velocity * actualSensitivity * sensitivityConfig, TouchPhase.Moved, tempHits))
 			{
 				break;
 			}
 		}
-		lastTouchPosition = vector;
+		lastTouchPosition = position;
 	}
 
 	public void touchDeclaredByDrag()
@@ -363,46 +362,45 @@ public class UserInteractionHandler : MonoBehaviour
 
 	private void touchEned(Vector2 position)
 	{
-		Vector2 vector = position;
-		Vector2 vector2 = vector - lastTouchPosition;
+		Vector2 translation = position - lastTouchPosition;
 		if (Time.deltaTime == 0f)
 		{
 			return;
 		}
-		Vector2 vector3 = vector2 / Time.deltaTime;
-		List<IProtocolOfUserInteraction> list = new List<IProtocolOfUserInteraction>(tapDelagetes);
-		List<IProtocolOfUserInteraction> list2 = new List<IProtocolOfUserInteraction>(panDelagetes);
-		int num = -999999;
+		Vector2 velocity = translation / Time.deltaTime;
+		List<IProtocolOfUserInteraction> tapDelegatesCopy = new List<IProtocolOfUserInteraction>(tapDelagetes);
+		List<IProtocolOfUserInteraction> panDelegatesCopy = new List<IProtocolOfUserInteraction>(panDelagetes);
+		int minPanPriority = -999999;
 		if (isInteractionDeclared)
 		{
 			isInteractionDeclared = false;
-			foreach (IProtocolOfUserInteraction item in list)
+			foreach (IProtocolOfUserInteraction tapDelegate in tapDelegatesCopy)
 			{
-				if (item != null)
+				if (tapDelegate != null)
 				{
-					item.delegateTapCanceled();
+					tapDelegate.delegateTapCanceled();
 				}
 			}
 		}
 		else
 		{
-			foreach (IProtocolOfUserInteraction item2 in list)
+			foreach (IProtocolOfUserInteraction tapDelegate in tapDelegatesCopy)
 			{
-				if (item2 != null && item2.delegateTappedUpWithHits(tempHits))
+				if (tapDelegate != null && tapDelegate.delegateTappedUpWithHits(tempHits))
 				{
-					num = item2.delegateGetPriority();
+					minPanPriority = tapDelegate.delegateGetPriority();
 					break;
 				}
 			}
 		}
 		frameRateAdjust = JWGameShell.INSTANCE.averageFrameRate / 60f;
-		foreach (IProtocolOfUserInteraction item3 in list2)
+		foreach (IProtocolOfUserInteraction panDelegate in panDelegatesCopy)
 		{
-			if (item3 != null && item3.delegateGetPriority() >= num && item3.delegatePaned(vector, vector2, frameRateAdjust * vector3 * actualSensitivity * sensitivityConfig, TouchPhase.Ended, tempHits))
+			if (panDelegate != null && panDelegate.delegateGetPriority() >= minPanPriority && panDelegate.delegatePaned(position, translation, frameRateAdjust * velocity * actualSensitivity * sensitivityConfig, TouchPhase.Ended, tempHits))
 			{
 				return;
 			}
 		}
-		lastTouchPosition = vector;
+		lastTouchPosition = position;
 	}
 }

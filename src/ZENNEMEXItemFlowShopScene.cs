@@ -45,9 +45,9 @@ public class ZENNEMEXItemFlowShopScene : CC3Node ,IProtocolOfUserInteraction,Pro
 		
 		ZENNEMEXGameModel.getInstance().changeData_intValue("JFjf3ojimklGT^2__0",100);
 		
-		UserInteractionHandler.getInstance().addGestureDelegate(this,1);
+		UserInteractionHandler.getInstance().addGestureDelegate(this,UserInteractionHandler.kTouchType_Pan);
 		
-		oryCY=allItems[0].transform.localPosition.y;
+		originalItemY=allItems[0].transform.localPosition.y;
 		selectItemAtIndex(0,true);
 	}
 	
@@ -133,7 +133,7 @@ public class ZENNEMEXItemFlowShopScene : CC3Node ,IProtocolOfUserInteraction,Pro
 		
 		item.runAction(
 				CCEaseOut.act(
-					CC3MoveTo.act(0.3f,new Vector3(item.transform.localPosition.x,oryCY,0))
+					CC3MoveTo.act(0.3f,new Vector3(item.transform.localPosition.x,originalItemY,0))
 				));
 		
 		
@@ -191,7 +191,7 @@ public class ZENNEMEXItemFlowShopScene : CC3Node ,IProtocolOfUserInteraction,Pro
 				CC3MoveTo.act(0.3f,new Vector3(_chosenItem.transform.localPosition.x,464,0))),
 			CCDelayTime.act(0.3f),
 			CCEaseOut.act(
-				CC3MoveTo.act(0.3f,new Vector3(_chosenItem.transform.localPosition.x,oryCY,0))) 
+				CC3MoveTo.act(0.3f,new Vector3(_chosenItem.transform.localPosition.x,originalItemY,0))) 
 			);
 		_chosenItem.runAction(CCEaseInOut.act(CC3RotateBy.act(0.9f,new Vector3(0,360,0))),
 			      CC3RotateBy.act(3,new Vector3(0,360,0)).repeatForever()
@@ -259,9 +259,8 @@ public class ZENNEMEXItemFlowShopScene : CC3Node ,IProtocolOfUserInteraction,Pro
 	void Update(){
 		_dragSpeed=_dragSpeed*0.9f;
 
-		float itemWidth2=itemWidth;
 		
-		float speed=_dragSpeed*itemWidth2;
+		float speed=_dragSpeed*itemWidth;
 		
 		float actualLx=-scrollContainer.transform.localPosition.x;
 
@@ -282,7 +281,7 @@ public class ZENNEMEXItemFlowShopScene : CC3Node ,IProtocolOfUserInteraction,Pro
 
 	}
 	
-	float oryCY=0;
+	float originalItemY=0;
 	
 	
 	public void checkAndSelectItem(){

@@ -34,7 +34,7 @@ public class ZENNEMEXItemFlowUpgradeScene : CC3Node ,IProtocolOfUserInteraction{
 		itemNumber=allItems.Count;
 		firstItemPos=-allItems[0].transform.localPosition.x;
 		
-		UserInteractionHandler.getInstance().addGestureDelegate(this,1);
+		UserInteractionHandler.getInstance().addGestureDelegate(this,UserInteractionHandler.kTouchType_Pan);
 		
 	}
 	
@@ -89,9 +89,8 @@ public class ZENNEMEXItemFlowUpgradeScene : CC3Node ,IProtocolOfUserInteraction{
 		
 		_dragSpeed=_dragSpeed*0.9f;
 
-		float itemWidth2=itemWidth;
 		
-		float speed=_dragSpeed*itemWidth2;
+		float speed=_dragSpeed*itemWidth;
 		
 		float actualLx=-scrollContainer.transform.localPosition.x;
 

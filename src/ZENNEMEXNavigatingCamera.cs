@@ -121,7 +121,7 @@ public class ZENNEMEXNavigatingCamera :CC3Node
 		}
 
 		private Vector3 tempLoc;
-		private Vector3 disss;
+		private Vector3 moveDelta;
 		private Vector3 tempSpeed;
 		/// <summary>
 		/// 刷新摄像机的位置
@@ -155,9 +155,9 @@ public class ZENNEMEXNavigatingCamera :CC3Node
 						}
 
 						//计算移动向量
-						 disss = Vector3.Scale (tempSpeed, cameraMoveSpeedFactor) * time;
+						 moveDelta = Vector3.Scale (tempSpeed, cameraMoveSpeedFactor) * time;
 						//应用移动向量
-						 tempLoc = transform.localPosition + disss;
+						 tempLoc = transform.localPosition + moveDelta;
 						transform.localPosition = tempLoc;
 				}
 		}
