@@ -68,10 +68,10 @@ public class UIMessage : CC3Node {
 		
 		bgBG.transform.localScale = new Vector3(scale.x,scale.y,1);
 		
-		newCreat.transform.localPosition = new Vector3((float)loc.x,(float)loc.y,(float)bgBG.transform.localPosition.z);
+		newCreat.transform.localPosition = new Vector3(loc.x,loc.y,bgBG.transform.localPosition.z);
 		
 		ZENNEMEXUtils.fadeInThings_dur(ZENNEMEXUtils.nodeIt(newCreat),fadeTime,false);
-		if(index==3||index==4){
+		if(index==(int)EUIMessageWindowType.yesOrNo||index==(int)EUIMessageWindowType.quitGame){
 			UserInteractionHandler.getInstance().isUserInterfaceEnabled =false;
 		}else{
 			ZENNEMEXUtils.nodeIt(newCreat).runAction(true, CCDelayTime.actionWithDuration(showTime+fadeTime+0.1f),CCCallFunc.act(this,"hideMessage",newCreat,fadeTime));

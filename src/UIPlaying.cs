@@ -127,7 +127,7 @@ public class UIPlaying : MonoBehaviour {
 		allStarTxt.GetComponent<Text>().text = ""+UIScene.INSTANCE.starHaveThisTime;
 		
 		
-		GameObject resObj = GameObject.Instantiate(addStarTxtRes) as GameObject;
+		GameObject resObj = GameObject.Instantiate(addStarTxtRes);
 		resObj.SetActive(true);
 		resObj.transform.SetParent(addStarTxtRes.transform.parent);
 		

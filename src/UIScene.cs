@@ -95,10 +95,10 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 		backDarkDropMat.SetColor ("_Color", Color.white);
 		backDarkDrop.SetActive (false);
 
-		int num = ZENNEMEXGameModel.getInstance ().getIntData ("(*Ufjlk2.2.si9f82u3");
-		if (num > 0) {
+		int pendingStarNumber = ZENNEMEXGameModel.getInstance ().getIntData ("(*Ufjlk2.2.si9f82u3");
+		if (pendingStarNumber > 0) {
 			ZENNEMEXGameModel.getInstance ().changeData_intValue ("(*Ufjlk2.2.si9f82u3", 0);
-			ZENNEMEXGameModel.getInstance ().changeLongData_ByIntValue ("U(F*jjj3josfe3j(&*Y&F", num);
+			ZENNEMEXGameModel.getInstance ().changeLongData_ByIntValue ("U(F*jjj3josfe3j(&*Y&F", pendingStarNumber);
 		}
 
 		cameraOriPlace = mainNavCamera.transform.position;
@@ -188,10 +188,10 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 		inUIName = name;
 		if (!isGame) {
 			foreach (Transform child in allSceneContainer_GO.transform) {
-				SceneContainer d = child.GetComponent<SceneContainer > ();
-				if (JWExtensions.isEqualToString (d.name, "tempLevelName")) {
+				SceneContainer sceneContainer = child.GetComponent<SceneContainer > ();
+				if (JWExtensions.isEqualToString (sceneContainer.name, "tempLevelName")) {
 					if (!isGame) {
-						justLoadedScene = d;
+						justLoadedScene = sceneContainer;
 						return;
 					}
 				}
@@ -260,7 +260,7 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 		if (UserInteractionHandler.getInstance () == null) {
 			return;
 		}
-		UserInteractionHandler.getInstance ().addGestureDelegate (this, 1);
+		UserInteractionHandler.getInstance ().addGestureDelegate (this, UserInteractionHandler.kTouchType_Pan);
 		UserInteractionHandler.getInstance ().add3DtouchDelegate (this);
 	}
 
@@ -396,7 +396,6 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 		if (!isGameBegin) {
 			return;
 		}
-		float oldSpeed = speed;
 		lastStarZpos = zPos;
 		speed = speed + baseStarChangeSpeed;
 		if (speed < 2.5f) {
@@ -411,7 +410,7 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 
 	public float baseDecreaseSpeed = 0.01f;
 
-	private void antho2 ()
+	private void applySpeedDecrease ()
 	{
 		if (inScene == null) {
 			return;
@@ -430,7 +429,7 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 	public void decreaseSpeedEveryFrame ()
 	{
 		float oldSpeed = speed;
-		antho2 ();
+		applySpeedDecrease ();
 
 		if (mainCS.isSkippingLevel) {
 			speed = 30;
@@ -525,7 +524,7 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 		if (specialDis != 0 && !JWExtensions.isEqualToString (inScene.name, "OP")) {
 			specialDis = 0;
 		}
-		if (mainNavCamera.transform.position.z > ((nextLevelLoadDistance - 9f) - specialDis)) {
+		if (mainNavCamera.transform.position.z > ((nextLevelLoadDistance - JWConst.CAddNewLevelDistance) - specialDis)) {
 			if (!isLoadingNewLevel) {
 				isLoadingNewLevel = true;
 				string szFilename;
@@ -633,9 +632,9 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 
 	public void refreshAllStarNumberText ()
 	{
-		long num = ZENNEMEXGameModel.getInstance ().getLongData ("U(F*jjj3josfe3j(&*Y&F");
+		long allStarNumber = ZENNEMEXGameModel.getInstance ().getLongData ("U(F*jjj3josfe3j(&*Y&F");
 		foreach (GameObject child in allStarNeedsRefresh) {
-			child.GetComponentInChildren<Text>().text = "" + num;
+			child.GetComponentInChildren<Text>().text = "" + allStarNumber;
 		}
 	}
 
@@ -1271,8 +1270,8 @@ public class UIScene : CC3Node, IProtocolOfUserInteraction, IProtocolOfShopPurch
 	public void adsFinished (bool isOk, AdsType type)
 	{
 		if (isOk && type == AdsType.Gem) {
-			int cday = ZENNEMEXGameModel.getInstance ().getIntData ("FOJIIE(*U#BNmHM<><:R");
-			ZENNEMEXGameModel.getInstance ().changeLongData_ByIntValue ("U(F*jjj3josfe3j(&*Y&F", UIBuyStarWithAds.INSTANCE.getRstar (cday));
+			int times = ZENNEMEXGameModel.getInstance ().getIntData ("FOJIIE(*U#BNmHM<><:R");
+			ZENNEMEXGameModel.getInstance ().changeLongData_ByIntValue ("U(F*jjj3josfe3j(&*Y&F", UIBuyStarWithAds.INSTANCE.getRstar (times));
 			refreshAllStarNumberText ();
 		}
 	}

@@ -209,10 +209,10 @@ public class UIScore : MonoBehaviour,IProtocolOfAdsManger
         UIScene.INSTANCE.starHaveThisTime *= 2;
         ZENNEMEXGameModel.getInstance().changeData_intValue("(*Ufjlk2.2.si9f82u3",UIScene.INSTANCE.starHaveThisTime);
         refreshData();
-        var anino =  GameObject.Instantiate(starNowTextGo) as GameObject;
+        var anino =  GameObject.Instantiate(starNowTextGo);
         anino.transform.SetParent(starNowTextGo.transform.parent);
         ZENNEMEXUtils.copyTransform(anino.transform, starNowTextGo.transform);
-        ZENNEMEXUtils.nodeIt(anino).runAction(CC3ScaleTo.act (0.3f, Vector3.Scale( (anino as GameObject).transform.localScale, new Vector3(2f, 2f, 2f))));
+        ZENNEMEXUtils.nodeIt(anino).runAction(CC3ScaleTo.act (0.3f, Vector3.Scale( anino.transform.localScale, new Vector3(2f, 2f, 2f))));
         ZENNEMEXUtils.nodeIt(anino).runAction(CCDelayTime.act(0.1f), CCFadeOut.act(0.2f),
                                          CCDelayTime.act(0.3f),CCCallFunc.act(this, "beginScoreAni"),CCCallFunc.act(this, "destroyPar", anino));
         SoundManager_JW.getInstance().playConcurrent("scoredouble");
@@ -356,7 +356,7 @@ public class UIScore : MonoBehaviour,IProtocolOfAdsManger
 
     public void playStarFlyToCorner()
     {
-        var par = GameObject.Instantiate(starFlyParGo) as GameObject;
+        var par = GameObject.Instantiate(starFlyParGo);
         par.transform.SetParent(starFlyParGo.transform.parent);
         ZENNEMEXUtils.copyTransform(par.transform, starFlyParGo.transform);
         par.SetActive(true);

@@ -28,10 +28,10 @@ public class UISettings : CC3Node {
     public void iniSen()
     {
         slider.GetComponent<Slider>().value = 2;
-        double th = ZENNEMEXGameModel.getInstance().getDoubleData("FEIUO*(Y(*&Y&*fn9j8awe");
-        if(th> 1)
+        double savedSensitivity = ZENNEMEXGameModel.getInstance().getDoubleData("FEIUO*(Y(*&Y&*fn9j8awe");
+        if(savedSensitivity> 1)
         {
-            slider.GetComponent<Slider>().value = (float)th;
+            slider.GetComponent<Slider>().value = (float)savedSensitivity;
         }
         changeSen();
     }

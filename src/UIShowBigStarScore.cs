@@ -17,7 +17,7 @@ public class UIShowBigStarScore : MonoBehaviour {
 
     public void showBigStarNum( int bn )
     {
-        var anino = GameObject.Instantiate(sample) as GameObject;
+        var anino = GameObject.Instantiate(sample);
         anino.SetActive(true);
         anino.transform.SetParent(numContainer.transform);
         anino.transform.localEulerAngles = sample.transform.localEulerAngles;

@@ -27,15 +27,15 @@ public class WHRateManager : MonoBehaviour
 	{
 		try
 		{
-			int num = ZENNEMEXGameModel.getInstance().getIntData("JKIOF'JH%$%VCBVM");
-			if (num > 0)
+			int rateAnswer = ZENNEMEXGameModel.getInstance().getIntData("JKIOF'JH%$%VCBVM");
+			if (rateAnswer > 0)
 			{
 				return;
 			}
-			double num2 = this.timeIntervalSince1970();
-			if (num2 - firstEnterGameTime > 64800.0 && num2 - lastAskRateTime > 64800.0)
+			double now = this.timeIntervalSince1970();
+			if (now - firstEnterGameTime > 64800.0 && now - lastAskRateTime > 64800.0)
 			{
-				lastAskRateTime = num2;
+				lastAskRateTime = now;
 				ZENNEMEXGameModel.getInstance().changeData_doubleValue("JDP(*SRSfb#AFASDaskfpo", lastAskRateTime);
 				MNRatePopUp popUp = MNRatePopUp.Create(Config.getLanFoStr("rate us"), Config.getLanFoStr("rate message"), shareButton.androdUrl);
 				popUp.OnComplete += OnRatePopUpClose;

@@ -57,12 +57,12 @@ public class ZENNEMEXUtils
 
 
     /// <summary>
-    /// Reads the stored upgrade level under a fixed key prefix plus 9 and scales it by 5; for
+    /// Reads the stored upgrade level under a fixed key prefix plus the BigStarBaseShowChance skill and scales it by 5; for
     /// example, level 3 gives a weight of 15.
     /// </summary>
     public static int getBigStarIncreaseWeight()
     {
-        int bigStarUpgradeLevel = ZENNEMEXGameModel.INSTANCE.getIntData("jf9e89jj834fj^&Y87f9oi_" + 9);
+        int bigStarUpgradeLevel = ZENNEMEXGameModel.INSTANCE.getIntData("jf9e89jj834fj^&Y87f9oi_" + (int)ESkillType.BigStarBaseShowChance);
         return bigStarUpgradeLevel * 5;
     }
 
@@ -261,7 +261,7 @@ public class ZENNEMEXUtils
     /// </summary>
     public static Vector2 roatatX_Y_byAngle(float x,float y,float angle)
     {
-        angle = angle / 360 * 2 * 3.1415927f;
+        angle = angle / 360 * 2 * Mathf.PI;
         return new Vector2( x * Mathf.Cos(angle) + y*Mathf.Sin(angle),
         y * Mathf.Cos(angle) - x * Mathf.Sin(angle));
     }
@@ -329,12 +329,12 @@ public class ZENNEMEXUtils
             }
             if (smr != null)
             {
-                smr.material = GameObject.Instantiate(smr.sharedMaterial) as Material;
+                smr.material = GameObject.Instantiate(smr.sharedMaterial);
                 temp = smr.material;
             }
             return temp;
         }
-        mr.material = GameObject.Instantiate(mr.sharedMaterial) as Material;
+        mr.material = GameObject.Instantiate(mr.sharedMaterial);
         temp = mr.material;
         return temp;
     }

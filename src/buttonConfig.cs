@@ -47,8 +47,8 @@ public class buttonConfig : UIEvents, ProtocolOfIAP
 		} else if (this.type == eConfigButtonType.RestorePurchase) {
 			setOn ();
 		} else if (this.type == eConfigButtonType.SaveBattery) {
-			int oo = ZENNEMEXGameModel.getInstance ().getIntData ("UJ(*GD>@#SHsiog3");
-			if (oo > 0) {
+			int saveBatteryState = ZENNEMEXGameModel.getInstance ().getIntData ("UJ(*GD>@#SHsiog3");
+			if (saveBatteryState > 0) {
 				if (!UIScene.INSTANCE.isFixedFrameRate) {
 					Application.targetFrameRate = 30;
 					UIScene.gamePlayDeltaTime = 1f / (float)Application.targetFrameRate;
@@ -93,8 +93,8 @@ public class buttonConfig : UIEvents, ProtocolOfIAP
 		} else if (this.type == eConfigButtonType.RestorePurchase) {
 			this.shopRestorPurchase ();
 		} else if (this.type == eConfigButtonType.SaveBattery) {
-			int oo = ZENNEMEXGameModel.getInstance ().getIntData ("UJ(*GD>@#SHsiog3");
-			if (oo > 0) {
+			int saveBatteryState = ZENNEMEXGameModel.getInstance ().getIntData ("UJ(*GD>@#SHsiog3");
+			if (saveBatteryState > 0) {
 				ZENNEMEXGameModel.getInstance ().changeData_intValue ("UJ(*GD>@#SHsiog3", 0);
 			} else {
 				ZENNEMEXGameModel.getInstance ().changeData_intValue ("UJ(*GD>@#SHsiog3", 1);
