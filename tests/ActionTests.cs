@@ -25,7 +25,7 @@ public class ActionTests
 		Assert.True(Vector3.Distance(want, got) < 0.01f, "want " + want + " got " + got);
 	}
 
-	// Job 6: a sequence moves, scales by, rotates and waits in turn, then calls back with and without parameters.
+	// A sequence moves, scales by, rotates and waits in turn, then calls back with and without parameters.
 	[Fact]
 	public void SequenceMovesScalesRotatesWaitsThenCalls()
 	{
@@ -48,7 +48,7 @@ public class ActionTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 6: an eased move reaches its target along its curve, not the straight line.
+	// An eased move reaches its target along its curve, not the straight line.
 	[Fact]
 	public void EasedMoveFollowsItsCurveToTheTarget()
 	{
@@ -60,7 +60,7 @@ public class ActionTests
 		Near(new Vector3(10, 0, 0), node.transform.localPosition);
 	}
 
-	// Job 6: tint and fade on a renderer's _Color, a named material colour, a Text and an Image; a node with nothing to colour is skipped.
+	// Tint and fade on a renderer's _Color, a named material colour, a Text and an Image; a node with nothing to colour is skipped.
 	[Fact]
 	public void TintAndFadeReachTheirColours()
 	{
@@ -90,7 +90,7 @@ public class ActionTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 6, issue 5: a counted repeat ends and hands on; a tagged endless repeat stops by its tag.
+	// A counted repeat ends and hands on; a tagged endless repeat stops by its tag.
 	[Fact]
 	public void RepeatsCountOrRunUntilStoppedByTag()
 	{
@@ -113,7 +113,7 @@ public class ActionTests
 		Assert.Null(spinner.getActionByTag("spin"));
 	}
 
-	// Job 6, issue 16: lookups pass over a child without a node, a named child gets a node of its own, a missing clip has no length.
+	// Lookups pass over a child without a node, a named child gets a node of its own, a missing clip has no length.
 	[Fact]
 	public void LookupsSkipBareChildrenAndMissingClips()
 	{
@@ -131,7 +131,7 @@ public class ActionTests
 		Assert.Equal(-1f, node.getAnimationDuration("none"));
 	}
 
-	// Job 6: pause holds, resume finishes, stop all ends the chain without its call; unscaled-time actions run while time is stopped.
+	// Pause holds, resume finishes, stop all ends the chain without its call; unscaled-time actions run while time is stopped.
 	[Fact]
 	public void PauseResumeStopAllAndUnscaledTime()
 	{

@@ -11,7 +11,7 @@ public class ConfigTests
 		return Config.getInstance();
 	}
 
-	// Job 4: the shipped tables load into levels[chapter][part], costs, sounds, effects, characters and setup.
+	// The shipped tables load into levels[chapter][part], costs, sounds, effects, characters and setup.
 	[Fact]
 	public void TablesLoadAndLevelsGroupByChapterAndPart()
 	{
@@ -45,7 +45,7 @@ public class ConfigTests
 		Assert.Equal(new[] { 1, 2 }, config.levels[0][0].ConvertAll(l => l.ids));
 	}
 
-	// Job 4 rule: setup values parse as key:value pairs and value:weight pairs; a pair without a colon spoils the weights.
+	// Setup values parse as key:value pairs and value:weight pairs; a pair without a colon spoils the weights.
 	[Fact]
 	public void SetupValuesParseIntoPairs()
 	{
@@ -77,7 +77,7 @@ public class ConfigTests
 		return helper;
 	}
 
-	// Job 3: the ads settings arrive first, then the huawei flag, both from the settings server.
+	// The ads settings arrive first, then the huawei flag, both from the settings server.
 	[Fact]
 	public void RemoteSettingsArriveAdsThenHuawei()
 	{
@@ -94,7 +94,7 @@ public class ConfigTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 3 error paths: missing files, a missing key or a wrong type leave null / -1.
+	// Error paths: missing files, a missing key or a wrong type leave null / -1.
 	[Theory]
 	[InlineData(null, null)]
 	[InlineData("{\"VID_P\": 1, \"PR\": 1}", "{\"huawei\": \"yes\"}")]

@@ -6,7 +6,7 @@ public class CoreTests
 {
 	const string Stars = "U(F*jjj3josfe3j(&*Y&F";
 
-	// Job 5: int, long and double values are 0 when unset, change by delta (negative spends) and survive a restart.
+	// Int, long and double values are 0 when unset, change by delta (negative spends) and survive a restart.
 	[Fact]
 	public void SaveDataSurvivesRestart()
 	{
@@ -30,7 +30,7 @@ public class CoreTests
 		Assert.Equal(0, model.getIntData("never written"));
 	}
 
-	// Job 34: numbers and points key dictionaries by value; strings split and convert.
+	// Numbers and points key dictionaries by value; strings split and convert.
 	[Fact]
 	public void CollectionsAndValuesCompareByValue()
 	{
@@ -61,7 +61,7 @@ public class CoreTests
 		return new[] { UnityEngine.Random.Range(0, int.MaxValue), UnityEngine.Random.Range(0, int.MaxValue), UnityEngine.Random.Range(0, int.MaxValue) };
 	}
 
-	// Job 1 rule (issue 5): each launch seeds the random numbers from the time, so two launches differ.
+	// Each launch seeds the random numbers from the time, so two launches differ.
 	[Fact]
 	public void LaunchesGetDifferentRandomSeeds()
 	{

@@ -6,7 +6,7 @@ public class EconomyTests
 {
 	static List<string> Purchases { get { return UM_InAppPurchaseManager.Client.purchaseRequests; } }
 
-	// Job 18: browsing to a character shows its price; buying it with stars unlocks it, using it wears it; too few stars buys nothing.
+	// Browsing to a character shows its price; buying it with stars unlocks it, using it wears it; too few stars buys nothing.
 	[Fact]
 	public void CharacterBoughtWithStarsAndUsed()
 	{
@@ -41,7 +41,7 @@ public class EconomyTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 18: the unlock-all purchase goes to billing, which answers unpaid: nothing is unlocked; closing returns to the result screen.
+	// The unlock-all purchase goes to billing, which answers unpaid: nothing is unlocked; closing returns to the result screen.
 	[Fact]
 	public void UnlockAllCharactersUnpaidUnlocksNothing()
 	{
@@ -60,7 +60,7 @@ public class EconomyTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 19: an item unlocks once for its price, a skill climbs level by level at each level's price up to Lv 5; too few stars spends nothing.
+	// An item unlocks once for its price, a skill climbs level by level at each level's price up to Lv 5; too few stars spends nothing.
 	[Fact]
 	public void UpgradeSpendsStarsAndRaisesSkillLevel()
 	{
@@ -116,7 +116,7 @@ public class EconomyTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 19: on the first opening the selected item's button shows, not the last item's, and its tap unlocks it.
+	// On the first opening the selected item's button shows, not the last item's, and its tap unlocks it.
 	[Fact]
 	public void UpgradeFirstOpeningShowsSelectedItem()
 	{
@@ -129,7 +129,7 @@ public class EconomyTests
 		Assert.Equal(1, ScreenKit.Model.getIntData("jf9e89jj834fj^&Y87f9oi_0"));
 	}
 
-	// Job 19: only as many perk slots show as the first skill's level.
+	// Only as many perk slots show as the first skill's level.
 	[Fact]
 	public void PerkSlotsFollowSkillLevel()
 	{
@@ -144,7 +144,7 @@ public class EconomyTests
 		for (int i = 0; i < 5; i++) Assert.Equal(i < 2, only.items[i].activeSelf);
 	}
 
-	// Job 20: a star pack goes to billing through IAPUtils_JW; unpaid, no stars arrive.
+	// A star pack goes to billing through IAPUtils_JW; unpaid, no stars arrive.
 	[Fact]
 	public void StarPackUnpaidAddsNoStars()
 	{
@@ -163,7 +163,7 @@ public class EconomyTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 20 (issue 5): paid, a star pack credits the star balance and turns ads off, once per pack.
+	// Paid, a star pack credits the star balance and turns ads off, once per pack.
 	[Fact]
 	public void PaidStarPackCreditsBalanceOnce()
 	{
@@ -188,7 +188,7 @@ public class EconomyTests
 		}
 	}
 
-	// Job 20: the reward ad adds stars and starts a cooldown; pressed again during it, nothing is added.
+	// The reward ad adds stars and starts a cooldown; pressed again during it, nothing is added.
 	[Fact]
 	public void StarsForAdThenCooldown()
 	{

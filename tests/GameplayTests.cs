@@ -110,7 +110,7 @@ public class GameplayTests
 		return go;
 	}
 
-	// Job 2: splash, logo, loading layer, shell and UIScene; UIScene's ready ends the loading, or the remote switch quits.
+	// Splash, logo, loading layer, shell and UIScene; UIScene's ready ends the loading, or the remote switch quits.
 	[Theory]
 	[InlineData(1, false)]
 	[InlineData(0, true)]
@@ -149,7 +149,7 @@ public class GameplayTests
 		Assert.Equal(1, LoadingLayer.INSTANCE.realProgress);
 	}
 
-	// Job 7: the play button starts a run, or opens the chapter chooser once chapter 1 is unlocked.
+	// The play button starts a run, or opens the chapter chooser once chapter 1 is unlocked.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -174,7 +174,7 @@ public class GameplayTests
 		Assert.Equal(!chapterOneUnlocked, UIPlaying.INSTANCE.gameObject.activeSelf);
 	}
 
-	// Job 8: segments stream from Config.levels in order (tutorial, parts and their repeats, next chapter), music follows the chapter.
+	// Segments stream from Config.levels in order (tutorial, parts and their repeats, next chapter), music follows the chapter.
 	[Fact]
 	public void RunStreamsTutorialThenPartsThenChaptersWithChapterMusic()
 	{
@@ -195,7 +195,7 @@ public class GameplayTests
 		Assert.True(s.ui.allSceneContainer_GO.transform.childCount <= 5);
 	}
 
-	// Job 8: a star raises the speed by one, to at least 2.5, capped by the chapter's maximum before any extra.
+	// A star raises the speed by one, to at least 2.5, capped by the chapter's maximum before any extra.
 	[Fact]
 	public void StarSpeedRisesWithFloorAndChapterCap()
 	{
@@ -213,7 +213,7 @@ public class GameplayTests
 		Assert.Equal(5, s.ui.speed);
 	}
 
-	// Job 8: without stars the speed decays, turns back, darkens the screen and the pushed-back player dies.
+	// Without stars the speed decays, turns back, darkens the screen and the pushed-back player dies.
 	[Fact]
 	public void SpeedDecaysUntilPushedBackAndDead()
 	{
@@ -231,7 +231,7 @@ public class GameplayTests
 		Assert.Contains("GameOver", UM_GameServiceManager.Instance.unlockedAchievements);
 	}
 
-	// Job 9: a drag steers the character within its limits; off the run, a vertical swipe on the title opens the chapter chooser.
+	// A drag steers the character within its limits; off the run, a vertical swipe on the title opens the chapter chooser.
 	[Fact]
 	public void DragSteersWithinLimitsAndSwipeOnTitleOpensChooser()
 	{
@@ -270,7 +270,7 @@ public class GameplayTests
 		Assert.False(UISelectChapter.INSTANCE.gameObject.activeSelf);
 	}
 
-	// Job 10: a star touched is pulled in and eaten; each star pays one plus the StarIncrease items held.
+	// A star touched is pulled in and eaten; each star pays one plus the StarIncrease items held.
 	[Theory]
 	[InlineData(0, 1)]
 	[InlineData(2, 3)]
@@ -288,7 +288,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 10: a star forced big becomes a BigStar item paying 10 per (1 + BigStarBaseIncrease level).
+	// A star forced big becomes a BigStar item paying 10 per (1 + BigStarBaseIncrease level).
 	[Theory]
 	[InlineData(0, 10)]
 	[InlineData(2, 30)]
@@ -307,7 +307,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 10: touching a balloon breaks it, it tints away and hides, its star is eaten and the balloon star goes.
+	// Touching a balloon breaks it, it tints away and hides, its star is eaten and the balloon star goes.
 	[Fact]
 	public void BalloonBreaksAndItsStarIsEaten()
 	{
@@ -341,7 +341,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 11: a moving block runs its out-and-back pattern; a block in the way kills on contact.
+	// A moving block runs its out-and-back pattern; a block in the way kills on contact.
 	[Fact]
 	public void BlocksMoveByPatternAndKillOnContact()
 	{
@@ -371,7 +371,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 11: the boss waits, then chases the character and catches it.
+	// The boss waits, then chases the character and catches it.
 	[Fact]
 	public void BadBossChasesAndCatches()
 	{
@@ -384,7 +384,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 11: a boss that follows the character past a chapter change falls away and goes; the next chapter's boss appears.
+	// A boss that follows the character past a chapter change falls away and goes; the next chapter's boss appears.
 	[Fact]
 	public void BadBossFallsAwayAfterChapterChange()
 	{
@@ -404,7 +404,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 11: the flying owl keeps ahead by its pattern until caught; birds fly off and go.
+	// The flying owl keeps ahead by its pattern until caught; birds fly off and go.
 	[Fact]
 	public void FlyThingAndBirdsMoveByPattern()
 	{
@@ -442,7 +442,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 12: the first death offers the continue screen; once continued, a death goes to the score; both end on the score screen.
+	// The first death offers the continue screen; once continued, a death goes to the score; both end on the score screen.
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
@@ -458,7 +458,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 12: a held God item is spent on a block death and the run resumes after the countdown.
+	// A held God item is spent on a block death and the run resumes after the countdown.
 	[Fact]
 	public void GodItemIsSpentAndRunRevives()
 	{
@@ -474,7 +474,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 12: a held BackJump is spent on a push-back and the run goes on at speed 8, with no continue screen.
+	// A held BackJump is spent on a push-back and the run goes on at speed 8, with no continue screen.
 	[Fact]
 	public void BackJumpIsSpentOnPushBack()
 	{
@@ -488,7 +488,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 13: the item a container adds is weighted by skill levels (bad items thinned by the magnet skill) and filtered by kind.
+	// The item a container adds is weighted by skill levels (bad items thinned by the DecreaseBadItems skill) and filtered by kind.
 	[Fact]
 	public void ItemChoiceIsWeightedBySkillsAndFilteredByKind()
 	{
@@ -523,7 +523,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 13: each item type touched has its effect on slots, stars, speed, suction and level.
+	// Each item type touched has its effect on slots, stars, speed, suction and level.
 	[Fact]
 	public void ItemEffectsPerType()
 	{
@@ -559,7 +559,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 13: the "stars turn big" item eaten before the next segment loads turns the stars ahead big and fades.
+	// The "stars turn big" item eaten before the next segment loads turns the stars ahead big and fades.
 	[Fact]
 	public void StarsTurnBigBeforeNextSegmentLoads()
 	{
@@ -573,7 +573,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 13: a door stops game time, zooms, inserts a good random scene for the first doors, then gives back full time, speed and the playing screen.
+	// A door stops game time, zooms, inserts a good random scene for the first doors, then gives back full time, speed and the playing screen.
 	[Fact]
 	public void DoorChainInsertsRandomSceneAndRestores()
 	{
@@ -596,7 +596,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 13: slots hold up to nine of a kind in four places; using one shifts the rest; an item not held is not used.
+	// Slots hold up to nine of a kind in four places; using one shifts the rest; an item not held is not used.
 	[Fact]
 	public void HeldItemSlotsCountCapAndShift()
 	{
@@ -616,7 +616,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 13: on a phone, a press harder than 6 held for 15 frames spends a BackJump and throws the run forward; a light press does not.
+	// On a phone, a press harder than 6 held for 15 frames spends a BackJump and throws the run forward; a light press does not.
 	[Fact]
 	public void HardPressSpendsBackJump()
 	{
@@ -637,7 +637,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 29: tutorial segments show guide 2 on entering -1Tuto3, guide 3 after -1Tuto4 (slowing to 3), gates open on approach.
+	// Tutorial segments show guide 2 on entering -1Tuto3, guide 3 after -1Tuto4 (slowing to 3), gates open on approach.
 	[Fact]
 	public void TutorialGuidesShowInOrderAndGatesOpen()
 	{
@@ -671,7 +671,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 29 and 12: in a tutorial segment, being pushed back shows guide 1 instead of dying; a block revives and shows guide 2.
+	// In a tutorial segment, being pushed back shows guide 1 instead of dying; a block revives and shows guide 2.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -691,7 +691,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 29: the owl flies its path in and points at the character or upgrade screen.
+	// The owl flies its path in and points at the character or upgrade screen.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -706,7 +706,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 30: a first launch plays the opening story, which ends by flying into a tutorial run.
+	// A first launch plays the opening story, which ends by flying into a tutorial run.
 	[Fact]
 	public void OpeningStoryEndsInTutorialRun()
 	{
@@ -741,7 +741,7 @@ public class GameplayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Issue 5: a segment's stretched scale keeps its random mirror; only z becomes the chapter's distance factor.
+	// A segment's stretched scale keeps its random mirror; only z becomes the chapter's distance factor.
 	[Fact]
 	public void SegmentStretchKeepsMirror()
 	{
@@ -761,7 +761,7 @@ public class GameplayTests
 		Assert.Equal(1, main.transform.localScale.z);
 	}
 
-	// Job 8, issue 16: the camera turns the short way to its angle and settles there, past 0 and to a negative angle alike.
+	// The camera turns the short way to its angle and settles there, past 0 and to a negative angle alike.
 	[Fact]
 	public void CameraTurnsTheShortWayAndSettles()
 	{

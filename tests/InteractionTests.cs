@@ -95,7 +95,7 @@ public static class TapRig
 
 public class InteractionTests
 {
-	// Job 32: where two buttons overlap, a tap (mouse or touch) triggers the higher priority one only.
+	// Where two buttons overlap, a tap (mouse or touch) triggers the higher priority one only.
 	[Theory]
 	[InlineData(RuntimePlatform.LinuxPlayer)]
 	[InlineData(RuntimePlatform.Android)]
@@ -111,7 +111,7 @@ public class InteractionTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 32: an unfunctional button passes the tap on (here to a button in the game world); a miss, a drag, a disabled interface or no UIScene trigger nothing.
+	// An unfunctional button passes the tap on (here to a button in the game world); a miss, a drag, a disabled interface or no UIScene trigger nothing.
 	[Fact]
 	public void TapIsPassedOverOrIgnored()
 	{
@@ -143,7 +143,7 @@ public class InteractionTests
 		return SoundManager_JW.getInstance().GetComponents<AudioSource>();
 	}
 
-	// Job 33: button sounds and one-shots reach the one-shot source, a loop gets its own looping source once and stops; an unknown name is skipped.
+	// Button sounds and one-shots reach the one-shot source, a loop gets its own looping source once and stops; an unknown name is skipped.
 	[Fact]
 	public void OneShotsAndLoopsReachTheirSources()
 	{
@@ -166,7 +166,7 @@ public class InteractionTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 33: a new background song fades the old one out and itself in; asking for the playing one changes nothing.
+	// A new background song fades the old one out and itself in; asking for the playing one changes nothing.
 	[Fact]
 	public void BackgroundMusicChangeFadesOutThenIn()
 	{
@@ -191,7 +191,7 @@ public class InteractionTests
 		Assert.Equal(0.6f, music.volume, 2);
 	}
 
-	// Job 33: pausing the app mutes everything and stops time, resuming restores; not before the game has been entered.
+	// Pausing the app mutes everything and stops time, resuming restores; not before the game has been entered.
 	[Fact]
 	public void PauseMutesAndResumeRestores()
 	{
@@ -219,7 +219,7 @@ public class InteractionTests
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	// Job 33: the sound and music switches silence what they govern; mixer effects and pitch reach the mixer.
+	// The sound and music switches silence what they govern; mixer effects and pitch reach the mixer.
 	[Fact]
 	public void SwitchesSilenceAndMixerTakesEffects()
 	{

@@ -15,7 +15,7 @@ public class LanguageTests
 		EngineHost.systemLanguage = system;
 	}
 
-	// Job 31 rule: the system language picks the language and its column of lan.txt.
+	// The system language picks the language and its column of lan.txt.
 	[Theory]
 	[InlineData(SystemLanguage.Chinese, Languge.Chinese, "未解锁")]
 	[InlineData(SystemLanguage.ChineseTraditional, Languge.TraditionalChinese, "未解鎖")]
@@ -32,7 +32,7 @@ public class LanguageTests
 		EngineHost.systemLanguage = SystemLanguage.English;
 	}
 
-	// Job 4 rule: a missing translation key shows the key itself, with \n turned into a line break.
+	// A missing translation key shows the key itself, with \n turned into a line break.
 	[Fact]
 	public void MissingKeyShowsItselfWithLineBreaks()
 	{
@@ -56,7 +56,7 @@ public class LanguageTests
 		return go;
 	}
 
-	// Job 31: labels and pictures show the language's text, title font and picture; the health-notice build forces Chinese.
+	// Labels and pictures show the language's text, title font and picture; the health-notice build forces Chinese.
 	[Fact]
 	public void LabelsAndPicturesFollowTheLanguage()
 	{

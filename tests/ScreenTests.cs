@@ -71,7 +71,7 @@ static class ScreenKit
 
 public class ScreenTests
 {
-	// Job 14: the first death opens the continue screen; paying its cost (35% of the run's stars, whole thousands) revives.
+	// The first death opens the continue screen; paying its cost (35% of the run's stars, whole thousands) revives.
 	[Fact]
 	public void ContinuePaidWithStarsRevives()
 	{
@@ -93,7 +93,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 14: too few stars spends nothing and keeps the screen; a hurried countdown ends the run in the score screen.
+	// Too few stars spends nothing and keeps the screen; a hurried countdown ends the run in the score screen.
 	[Fact]
 	public void ContinueWithTooFewStarsThenCountdownEndsRun()
 	{
@@ -116,7 +116,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 14: watching the reward ad revives for free.
+	// Watching the reward ad revives for free.
 	[Fact]
 	public void ContinueByRewardAdRevives()
 	{
@@ -134,7 +134,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 15: the score counts up, a new best is saved and submitted, the stars are banked, an interstitial shows, then the result screen.
+	// The score counts up, a new best is saved and submitted, the stars are banked, an interstitial shows, then the result screen.
 	[Fact]
 	public void ScoreBanksStarsSavesBestAndOpensResult()
 	{
@@ -157,7 +157,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 15: the ad doubles an endless score into a new endless best; the ad just seen keeps the interstitial away, so the rate prompt shows.
+	// The ad doubles an endless score into a new endless best; the ad just seen keeps the interstitial away, so the rate prompt shows.
 	[Fact]
 	public void ScoreDoubledByAdBeatsEndlessBestAndAsksForRate()
 	{
@@ -182,7 +182,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 16: the result screen shows the bests, and the owl points at what the stars can buy: a character first, then an upgrade, else nothing.
+	// The result screen shows the bests, and the owl points at what the stars can buy: a character first, then an upgrade, else nothing.
 	[Theory]
 	[InlineData(1200, 1, -1)]
 	[InlineData(300, -1, 0)]
@@ -209,7 +209,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 16: when the owl's gift is due it carries it along its path to rest, with a reward ad whose stars land in the balance.
+	// When the owl's gift is due it carries it along its path to rest, with a reward ad whose stars land in the balance.
 	[Fact]
 	public void ResultOwlGiftAdAddsStars()
 	{
@@ -231,7 +231,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 7/16: play from the result screen starts a run, or opens the chapter chooser once chapter 1 is unlocked.
+	// Play from the result screen starts a run, or opens the chapter chooser once chapter 1 is unlocked.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -249,7 +249,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 17: the chooser (its inspector set to chapter 1) moves within unlocked chapters; a locked one shows how to unlock it and goes no further.
+	// The chooser (its inspector set to chapter 1) moves within unlocked chapters; a locked one shows how to unlock it and goes no further.
 	[Fact]
 	public void ChapterChooserMovesWithinUnlockedChapters()
 	{
@@ -288,7 +288,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 17: starting from a chapter pays its price (too few stars: nothing is spent and no run starts).
+	// Starting from a chapter pays its price (too few stars: nothing is spent and no run starts).
 	[Fact]
 	public void ChapterStartPaysItsCost()
 	{
@@ -311,7 +311,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 21: pause opens the settings (without the shop buttons) and stops play time; back restores the playing screen and time.
+	// Pause opens the settings (without the shop buttons) and stops play time; back restores the playing screen and time.
 	[Fact]
 	public void PauseOpensSettingsAndBackResumes()
 	{
@@ -331,7 +331,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 21: the settings switches turn sound, music and the battery saver off and on, and the links open.
+	// The settings switches turn sound, music and the battery saver off and on, and the links open.
 	[Fact]
 	public void SettingsSwitchesAndLinks()
 	{
@@ -377,7 +377,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 21: the no-ads purchase, unpaid, keeps ads on; restore asks billing and, with nothing owned, unlocks nothing; paid, ads go off and the switch shows it, also on the next start.
+	// The no-ads purchase, unpaid, keeps ads on; restore asks billing and, with nothing owned, unlocks nothing; paid, ads go off and the switch shows it, also on the next start.
 	[Fact]
 	public void NoAdsPurchaseAndRestore()
 	{
@@ -419,7 +419,7 @@ public class ScreenTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 21: the sensitivity slider starts from the saved value (2 when none was saved) and its changes are saved and applied.
+	// The sensitivity slider starts from the saved value (2 when none was saved) and its changes are saved and applied.
 	[Theory]
 	[InlineData(0, 2)]
 	[InlineData(3.5, 3.5)]
@@ -435,7 +435,7 @@ public class ScreenTests
 		Assert.Equal(0.5f, UserInteractionHandler.getInstance().sensitivityConfig);
 	}
 
-	// Job 22: the team screen opens from the settings and goes back to them.
+	// The team screen opens from the settings and goes back to them.
 	[Fact]
 	public void TeamOpensFromSettingsAndBack()
 	{

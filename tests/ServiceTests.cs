@@ -25,7 +25,7 @@ public class ServiceTests
 
 	static int Logged(string part) { return EngineHost.logs.FindAll(l => l.Contains(part)).Count; }
 
-	// Job 23: the rank button (ButtonEvents Openrank or openLeaderBoard) asks for the leaderboards and, when signed out, signs in a second later.
+	// The rank button (ButtonEvents Openrank or openLeaderBoard) asks for the leaderboards and, when signed out, signs in a second later.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -43,7 +43,7 @@ public class ServiceTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 23: a chapter title's description unlocks that chapter's achievement (the last one endless mode) and marks it passed; the first chapter unlocks none.
+	// A chapter title's description unlocks that chapter's achievement (the last one endless mode) and marks it passed; the first chapter unlocks none.
 	[Theory]
 	[InlineData(0, null, null)]
 	[InlineData(2, "FinishChapter2", "F)I(KimomF9IHQ7G8R_2")]
@@ -68,7 +68,7 @@ public class ServiceTests
 
 	public void ScoreCallback(string s) { }
 
-	// Job 23: scores reach the platform board only once signed in (the first try signs in), and the community board only with a callback.
+	// Scores reach the platform board only once signed in (the first try signs in), and the community board only with a callback.
 	[Fact]
 	public void ScoresReachTheBoards()
 	{
@@ -92,7 +92,7 @@ public class ServiceTests
 		Assert.Equal(0, Logged("reportScore(160"));
 	}
 
-	// Job 24: each share button type hands the translated words and link to its share path.
+	// Each share button type hands the translated words and link to its share path.
 	[Theory]
 	[InlineData(eShareType.native, null)]
 	[InlineData(eShareType.tw, null)]
@@ -116,7 +116,7 @@ public class ServiceTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 24: the video share button shares the in-game picture and closes itself.
+	// The video share button shares the in-game picture and closes itself.
 	[Fact]
 	public void VideoShareButtonSharesThePictureAndCloses()
 	{
@@ -131,7 +131,7 @@ public class ServiceTests
 
 	static void SaveDouble(string key, double value) { ZENNEMEXGameModel.getInstance().changeData_doubleValue(key, value); }
 
-	// Job 25, issue 5: when due, the ask is recorded and the dialog shown; "rate" and "no" end the asking, "later" does not, and no second ask follows at once.
+	// When due, the ask is recorded and the dialog shown; "rate" and "no" end the asking, "later" does not, and no second ask follows at once.
 	[Theory]
 	[InlineData(MNDialogResult.POSITIVE_CLICKED, 10)]
 	[InlineData(MNDialogResult.NEUTRAL_CLICKED, 10)]
@@ -158,7 +158,7 @@ public class ServiceTests
 		Assert.Equal(rated, ZENNEMEXGameModel.getInstance().getIntData("JKIOF'JH%$%VCBVM"));
 	}
 
-	// Job 25: no prompt when first played under 18 hours ago, when last asked under 18 hours ago, or once rated.
+	// No prompt when first played under 18 hours ago, when last asked under 18 hours ago, or once rated.
 	[Theory]
 	[InlineData(1, 0, 0)]
 	[InlineData(19, 1, 0)]
@@ -192,7 +192,7 @@ public class ServiceTests
 		return IntegratedAdsNetWork.getInstance();
 	}
 
-	// Job 26: an interstitial is shown and reported to its caller, then refused inside the gap unless forced.
+	// An interstitial is shown and reported to its caller, then refused inside the gap unless forced.
 	[Fact]
 	public void InterstitialKeepsItsGapUnlessForced()
 	{
@@ -206,7 +206,7 @@ public class ServiceTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 26, 27: a rewarded ad hands its success to its caller once, restores the sound and reports to both analytics services.
+	// A rewarded ad hands its success to its caller once, restores the sound and reports to both analytics services.
 	[Fact]
 	public void RewardedAdResultReachesItsCallerAndAnalytics()
 	{
@@ -222,7 +222,7 @@ public class ServiceTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 26: the no-ads purchase stops interstitials but not rewarded ads; the clean build shows neither.
+	// The no-ads purchase stops interstitials but not rewarded ads; the clean build shows neither.
 	[Theory]
 	[InlineData(true, false)]
 	[InlineData(false, true)]
@@ -236,7 +236,7 @@ public class ServiceTests
 		Assert.Equal(noAds ? 1 : 0, Together.TGSDK.shownScenes.Count);
 	}
 
-	// Job 27: game events reach the engine's and the outside analytics; the community analytics take only the value types they support.
+	// Game events reach the engine's and the outside analytics; the community analytics take only the value types they support.
 	[Fact]
 	public void AnalyticsEventsReachTheServices()
 	{
@@ -259,7 +259,7 @@ public class ServiceTests
 		Assert.Equal(0, Logged("setUserProperty(speed"));
 	}
 
-	// Job 28: a toast shows its text and leaves by itself; a yes/no box holds the interface until answered.
+	// A toast shows its text and leaves by itself; a yes/no box holds the interface until answered.
 	[Fact]
 	public void ToastLeavesAndYesNoBoxWaitsForItsAnswer()
 	{
@@ -283,7 +283,7 @@ public class ServiceTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
-	// Job 28: on Android, Escape opens the quit box (again closes it, and taps work again); yes shows an interstitial when there is one, then quits.
+	// On Android, Escape opens the quit box (again closes it, and taps work again); yes shows an interstitial when there is one, then quits.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
